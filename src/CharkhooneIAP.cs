@@ -6,6 +6,8 @@ using UnityEngine;
 
 public class CharkhooneIAP : MonoBehaviour
 {
+    public static CharkhooneIAP instance;
+
     public delegate void onPurchaseDone(bool isSuccessful, string itemID, string token, string phoneNumber);
     public string dailySubscriptionItem;
     public ItemData[] items;
@@ -15,11 +17,14 @@ public class CharkhooneIAP : MonoBehaviour
     private bool isCheckIvnentoryInLine;
     private Action<bool> userStateAction;
     private onPurchaseDone action;
+    private Action<string, string> failedAction;
+    private Dictionary<string, Purchase> boughtPurchases = new Dictionary<string, Purchase>();
 
     public event onPurchaseDone OnPurchaseDone;
 
     void Awake()
     {
+        instance = this;
         InAppEvents.OnSetupFinished += OnInit;
         InAppEvents.OnQueryInventoryFinished += OnQueryInventory;
         InAppEvents.OnPurchaseFinished += OnPurchaseFinished;
@@ -55,11 +60,15 @@ public class CharkhooneIAP : MonoBehaviour
 
     private void OnPurchaseFinished(IabResult result,Purchase purchase)
     {
+        // A purchase's failure callback is used once, by the purchase that set it.
+        Action<string, string> failed = failedAction;
+        failedAction = null;
         if (result.isSuccess())
         {
             string itemID = purchase.getSku();
             string token = purchase.getToken();
             string phoneNumber = purchase.getMsisdn();
+            boughtPurchases[token] = purchase;
 
             if (OnPurchaseDone != null)
                 OnPurchaseDone(true, itemID, token, phoneNumber);
@@ -78,6 +87,7 @@ public class CharkhooneIAP : MonoBehaviour
                     if(items[i].IsConsumable)
                     {
                         InAppHelper.consumePurchase(purchase);
+                        boughtPurchases.Remove(token);
                     }
                     break;
                 }
@@ -87,6 +97,9 @@ public class CharkhooneIAP : MonoBehaviour
 
             if (OnPurchaseDone != null)
                 OnPurchaseDone(false, purchase.getSku(), string.Empty, string.Empty);
+
+            if (failed != null)
+                failed(string.Empty, "purchase failed, response " + result.getResponse());
         }
     }
 
@@ -232,6 +245,38 @@ public class CharkhooneIAP : MonoBehaviour
 
         this.action = action;
         InAppHelper.launchPurchase(items[itemIndex].ItemId, null);
+    }
+
+    /// <summary>
+    /// Buys the store item itemId; done hears a finished purchase, failed an unsuccessful one.
+    /// </summary>
+    public void Purchase(string itemId, onPurchaseDone done, Action<string, string> failed)
+    {
+        lastItemID = itemId;
+
+        this.action = done;
+        this.failedAction = failed;
+        InAppHelper.launchPurchase(itemId, null);
+    }
+
+    /// <summary>
+    /// Consumes the purchase bought with accessToken; a token of no kept purchase fails.
+    /// </summary>
+    public void Consume(string accessToken, Action<bool, string, string> done, Action<string, string> failed)
+    {
+        Purchase purchase;
+        if (accessToken != null && boughtPurchases.TryGetValue(accessToken, out purchase))
+        {
+            InAppHelper.consumePurchase(purchase);
+            boughtPurchases.Remove(accessToken);
+            if (done != null)
+                done(true, accessToken, purchase.getMsisdn());
+        }
+        else
+        {
+            if (failed != null)
+                failed(accessToken, "no purchase with this token");
+        }
     }
 }
 

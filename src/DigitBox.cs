@@ -1,6 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// One decimal digit column with up and down arrows.
+/// </summary>
 public class DigitBox : MonoBehaviour
 {
     public GameObject myGameObject;
@@ -50,6 +53,7 @@ public class DigitBox : MonoBehaviour
             number = value;
             bool isRounded = false;
             // The value wraps within 0..9: 10 becomes 0 and -1 becomes 9, both flagged as rounded.
+            // The rounded flag lets the owner carry or borrow.
             if (number >= 10)
             {
                 isRounded = true;
@@ -102,5 +106,25 @@ public class DigitBox : MonoBehaviour
     public void DownButton_Click()
     {
         Number--;
+    }
+
+    /// <summary>
+    /// Raises OnDigitChanged twice, once from the Number setter and once here.
+    /// </summary>
+    public void Up_Clicked()
+    {
+        this.Number++;
+
+        if (OnDigitChanged != null) {
+            OnDigitChanged (this.index,false);
+        }
+    }
+
+    public void Down_Clicked()
+    {
+        this.Number--;
+        if (OnDigitChanged != null) {
+            OnDigitChanged (index,false);
+        }
     }
 }

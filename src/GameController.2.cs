@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
 
-public class GameController : SceneBase {
+public partial class GameController : SceneBase {
     private static GameController _instance;
 
     public delegate void generalDelegate();
@@ -81,18 +81,6 @@ public class GameController : SceneBase {
         get { return _instance; }
     }
 
-    private void Awake() {
-        _instance = this;
-    }
-
-    protected override void Start() {
-        StartCoroutine(_StartOperations());
-
-        User.OnLoad += User_OnLoad;
-
-        VelmeRel.Alraren.OnIntroDone += Alraren_OnIntroDone;
-    }
-
     private void Alraren_OnIntroDone() {
         Scene._LoadSelectModeScene();
     }
@@ -162,7 +150,7 @@ public class GameController : SceneBase {
 
                 // Bug Fix
                 if (lastVersionPlayed < 127 && Instance.currentStory.NodeIndex >= 7) {
-                    Instance.currentStory.SetAndSave(7);
+                    Instance.currentStory.SetAndSave(7, 0f);
                 }
             }
             PlayerPrefs.SetInt("lvp", currentVersion);

@@ -8,14 +8,11 @@ using System;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
-public partial class GameController : MonoBehaviour
+public partial class GameController : SceneBase
 {
     private GameObject car;
     private GameObject[] carclone;
 
-
-    [HideInInspector]
-    public static GameController Instance;
 
     [HideInInspector]
     public RacingBoard board;
@@ -33,7 +30,7 @@ public partial class GameController : MonoBehaviour
 
     void OnDestroy()
     {
-        Instance = null;
+        _instance = null;
     }
 
     public void SetCarCount(int newCount)
@@ -42,7 +39,7 @@ public partial class GameController : MonoBehaviour
     }
     void Awake()
     {
-        Instance = this;
+        _instance = this;
         CustomerName.text = "";
         DontDestroyOnLoad(gameObject);
         _OpenPlusDate = DateTime.Now;
@@ -174,8 +171,14 @@ public partial class GameController : MonoBehaviour
 
 
 
-    void Start()
+    protected override void Start()
     {
+        StartCoroutine(_StartOperations());
+
+        User.OnLoad += User_OnLoad;
+
+        VelmeRel.Alraren.OnIntroDone += Alraren_OnIntroDone;
+
         HamrahAvalGameObject.GetComponent<HamrahAval>().CodePanel = ConfirmCodePanel;
         HamrahAvalGameObject.GetComponent<HamrahAval>().ConfirmText = ConfirmText;
         HamrahAvalGameObject.GetComponent<HamrahAval>().ConfirmLable = ConfirmLable;
@@ -189,7 +192,7 @@ public partial class GameController : MonoBehaviour
         ConfirmCodePanel.SetActive(false);
         PuConfirmCodePanel.SetActive(false);
 
-        VelmeRel.Alraren.Instance.iap = VelmeRel.CharkhooneIAP.instance;
+        VelmeRel.Alraren.Instance.iap = CharkhooneIAP.instance;
     }
     public void UserCreation()
     {
@@ -205,7 +208,7 @@ public partial class GameController : MonoBehaviour
         }
         else
         {
-            LoadUser(CurrentUser.Name);
+            LoadObscuredUser(CurrentUser.Name);
         }
 
         board = new RacingBoard(_language);
@@ -296,7 +299,7 @@ public partial class GameController : MonoBehaviour
     }
 
 
-    public void LoadUser(string name)
+    public void LoadObscuredUser(string name)
     {
         User c = new User();
 
@@ -324,7 +327,7 @@ public partial class GameController : MonoBehaviour
 
     public void DeleteCar(GameObject CarCusomizer )
     {
-        UnityEngine.Destroy(CarCusomizer.gameObject);
+        Destroy(CarCusomizer.gameObject);
 
     }
     #endregion
@@ -656,7 +659,7 @@ public partial class GameController : MonoBehaviour
             {
                 n = 0;
                 _ShowWaitPanel();
-                Purchase(choose);
+                Purchase();
             }
         }
         else

@@ -68,7 +68,7 @@ public class InAppPurchases : MonoBehaviour {
         if (Debug.isDebugBuild) {
             StartCoroutine(DoIAPIn(1, index));
         } else {
-            iap.Buy(index);
+            iap.Buy(index, null);
         }
     }
 

@@ -6,6 +6,8 @@ public class MainMenuController : SceneBase {
 
 	public static MainMenuController Instance;
 
+	public static event System.Action<int> OnShowUnlockWindow;
+
 	public SettingsWindow settingsWindow;
 	public GameObject hiddenSectionGameObject;
 	public GameObject conversation;
@@ -24,6 +26,11 @@ public class MainMenuController : SceneBase {
 
 	public GameObject subscribeButton;
 	public GameObject unsubscribeButton;
+
+	/// <summary>
+	/// One unlock window per rule, by rule index.
+	/// </summary>
+	public WindowBase[] unlockWindows;
 
 	[Multiline]
 	public string dailyRewardTextFormat;
@@ -394,6 +401,19 @@ public class MainMenuController : SceneBase {
 	public void InfoButton_Click()
 	{
 		Scene.Load (Scenes.Info);
+	}
+
+	public void ShowUnlockWindow(int rulIndex)
+	{
+		unlockWindows[rulIndex].Activate ();
+	}
+
+	/// <summary>
+	/// The car count is kept by GameController.
+	/// </summary>
+	public void SetCarCount(int count)
+	{
+		GameController.Instance.SetCarCount (count);
 	}
 
 	void Update ()

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.Components;
-using Assets.Scripts.Utils;
 
 /// <summary>
 /// Drives the motorbike hero: forward speed from base, accumulated and wheelie bonuses, braking and

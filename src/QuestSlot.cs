@@ -36,7 +36,7 @@ public class QuestSlot : MonoBehaviour {
 		// Without a separate to-go label the count is added to the description on a new line.
 		if (this.toGoText == null) {
 			if (!string.IsNullOrEmpty(toGoText)) {
-				toGoText = Environment.NewLine + toGoText;
+				toGoText = System.Environment.NewLine + toGoText;
 			}
 			descText.text = string.Format("{0}{1}", descriptionText, toGoText);
 			descText.rectTransform.anchoredPosition = new Vector2(descText.rectTransform.anchoredPosition.x, descTextNormalY);

@@ -1,6 +1,4 @@
 using System;
-using Assets.Scripts.Components;
-using Assets.Scripts.Utils;
 using UnityEngine;
 
 /// <summary>

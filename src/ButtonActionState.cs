@@ -1,0 +1,6 @@
+public enum ButtonActionState
+{
+    Pressed,
+    Released,
+    Clicked,
+}

@@ -1,0 +1,6 @@
+public enum CarState
+{
+    Moving,
+    Stopped,
+    ChangingLane,
+}

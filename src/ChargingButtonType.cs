@@ -1,0 +1,5 @@
+public enum ChargingButtonType
+{
+    Brake,
+    SirenAlarm,
+}

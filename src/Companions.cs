@@ -1,0 +1,6 @@
+/// <summary>
+/// Type of Companion.type; no value is named by the code.
+/// </summary>
+public enum Companions
+{
+}

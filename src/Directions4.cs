@@ -1,0 +1,5 @@
+public enum Directions4
+{
+    Up,
+    Down,
+}

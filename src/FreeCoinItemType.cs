@@ -1,0 +1,11 @@
+public enum FreeCoinItemType
+{
+    ShareInstagram,
+    FollowInstagram,
+    LikeFacebook,
+    VisitOurGames,
+    VideoAd,
+    VoteUs,
+    UpdateTheGame,
+    JoinTelegram,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Easing curves of MathHelper.GetEaseFlow.
+/// </summary>
+public enum GalvelioEaseMode
+{
+    CubicIn,
+    CubicOut,
+    CubicInOut,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// MainMenuController indexes its modeItems by this value.
+/// </summary>
+public enum GameMode
+{
+    Normal,
+    Moharram,
+    Japan,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Indexes Scene.cs gameplaySceneNames, so the order must match it.
+/// </summary>
+public enum GameplayTypes
+{
+    Normal,
+    Chasing,
+}

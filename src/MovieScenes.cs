@@ -1,0 +1,6 @@
+/// <summary>
+/// Type of StoryLine.startingMovie; no value is named by the code.
+/// </summary>
+public enum MovieScenes
+{
+}

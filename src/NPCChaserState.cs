@@ -1,0 +1,7 @@
+public enum NPCChaserState
+{
+    Walking,
+    FreakOut,
+    Chasing,
+    Hit,
+}

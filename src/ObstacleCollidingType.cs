@@ -1,0 +1,5 @@
+public enum ObstacleCollidingType
+{
+    WholeLane,
+    BetweenLanes,
+}

@@ -1,0 +1,8 @@
+public enum PurchaseState
+{
+    RestoreSuccessful,
+    PurchaseSuccessfulNoAlarm,
+    PurchaseSuccessful,
+    RestoreFailed,
+    PurchaseFailed,
+}

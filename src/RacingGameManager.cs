@@ -1,0 +1,6 @@
+/// <summary>
+/// The racing part's manager that GameController holds a reference to.
+/// </summary>
+public class RacingGameManager
+{
+}

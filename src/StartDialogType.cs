@@ -1,0 +1,6 @@
+/// <summary>
+/// Type of StoryTriggerAction.dialog; no value is named by the code.
+/// </summary>
+public enum StartDialogType
+{
+}

@@ -1,0 +1,10 @@
+public enum StoryTriggerActionType
+{
+    ConversationPhone,
+    ConversationSomeOne,
+    Movie,
+    AddCompanion,
+    StartDialogue,
+    EnvironmentChange,
+    GameplayChange,
+}

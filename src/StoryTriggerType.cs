@@ -1,0 +1,6 @@
+public enum StoryTriggerType
+{
+    StopTheHero,
+    StopTheCameraAndLetHeroExit,
+    WaitUntilCrash,
+}

@@ -1,0 +1,6 @@
+public enum TouchEvent
+{
+    Touched,
+    Moved,
+    Detouched,
+}

@@ -1,0 +1,50 @@
+// Stands in for Unity's engine: the application. Scene loads happen at the end of the frame (see
+// EngineHost); this is a release build on a device, never the editor.
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        internal static string _version = "130";
+
+        public static bool isEditor => false;
+
+        /// <summary>The build's version; the host may change it (EngineHost.Version).</summary>
+        public static string version => _version;
+
+        /// <summary>The folder PlayerPrefs is kept in, set by the host (EngineHost.Reset).</summary>
+        public static string persistentDataPath { get; internal set; }
+
+        /// <summary>Unloads every scene object but those kept with DontDestroyOnLoad, then builds the scene, at the end of this frame.</summary>
+        public static void LoadLevel(string name)
+        {
+            EngineHost._RequestLoad(name, false);
+        }
+
+        /// <summary>Builds the scene beside what is loaded, at the end of this frame.</summary>
+        public static void LoadLevelAdditive(string name)
+        {
+            EngineHost._RequestLoad(name, true);
+        }
+
+        /// <summary>As LoadLevelAdditive; the operation is done once the scene is built.</summary>
+        public static AsyncOperation LoadLevelAdditiveAsync(string levelName)
+        {
+            return EngineHost._RequestLoad(levelName, true);
+        }
+
+        /// <summary>Nothing is opened here: the address is logged and kept in EngineHost.OpenedUrls.</summary>
+        public static void OpenURL(string url)
+        {
+            EngineHost.OpenedUrls.Add(url);
+            EngineHost.Log("OpenURL: " + url);
+        }
+
+        /// <summary>Logs and raises EngineHost.QuitRequested; the host ends the run.</summary>
+        public static void Quit()
+        {
+            EngineHost.QuitRequested = true;
+            EngineHost.Log("Application.Quit");
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stands in for Unity's engine: an inspector hint (no inspector here).
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+}

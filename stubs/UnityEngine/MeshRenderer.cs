@@ -1,0 +1,7 @@
+// Stands in for Unity's engine: a mesh renderer (nothing drawn).
+namespace UnityEngine
+{
+    public class MeshRenderer : Renderer
+    {
+    }
+}

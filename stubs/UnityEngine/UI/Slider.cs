@@ -1,0 +1,39 @@
+// Stands in for Unity's engine: a UI slider; its value stays between minValue and maxValue.
+namespace UnityEngine.UI
+{
+    public class Slider : Selectable
+    {
+        [SerializeField]
+        float m_MinValue;
+        [SerializeField]
+        float m_MaxValue = 1f;
+        [SerializeField]
+        float m_Value;
+
+        public float minValue
+        {
+            get => m_MinValue;
+            set
+            {
+                m_MinValue = value;
+                this.value = m_Value;
+            }
+        }
+
+        public float maxValue
+        {
+            get => m_MaxValue;
+            set
+            {
+                m_MaxValue = value;
+                this.value = m_Value;
+            }
+        }
+
+        public float value
+        {
+            get => m_Value;
+            set => m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+        }
+    }
+}
