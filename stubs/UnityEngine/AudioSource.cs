@@ -15,6 +15,8 @@ namespace UnityEngine
         float m_Pitch = 1f;
         bool _playing;
         double _startTime;
+        // Where the next Play starts, when time was set while stopped.
+        float _startAt;
 
         public AudioClip clip
         {
@@ -42,22 +44,34 @@ namespace UnityEngine
 
         public bool isPlaying => _playing && m_audioClip != null && Time._time - _startTime < m_audioClip.length;
 
-        /// <summary>The playing position in seconds; setting it moves the position.</summary>
+        /// <summary>The playing position in seconds; set while stopped, it is where the next Play starts.</summary>
         public float time
         {
-            get => isPlaying ? (float)(Time._time - _startTime) : 0f;
-            set => _startTime = Time._time - value;
+            get => isPlaying ? (float)(Time._time - _startTime) : _startAt;
+            set
+            {
+                if (isPlaying)
+                {
+                    _startTime = Time._time - value;
+                }
+                else
+                {
+                    _startAt = value;
+                }
+            }
         }
 
         public void Play()
         {
             _playing = m_audioClip != null;
-            _startTime = Time._time;
+            _startTime = Time._time - _startAt;
+            _startAt = 0f;
         }
 
         public void Stop()
         {
             _playing = false;
+            _startAt = 0f;
         }
     }
 }

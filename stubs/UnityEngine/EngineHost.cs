@@ -180,6 +180,20 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Calls a game method as the engine does: an exception it throws is logged (not thrown) and the frame goes on, as in Unity.</summary>
+        public static object Call(object target, MethodInfo method, object[] arguments)
+        {
+            try
+            {
+                return method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, arguments, null);
+            }
+            catch (Exception e)
+            {
+                _LogException(e);
+                return null;
+            }
+        }
+
         /// <summary>
         /// Turns a built hierarchy into a prefab: a template out of every scene, never unloaded,
         /// with no lifecycle calls and no Update. Instantiate of it gives a live scene object.
@@ -193,7 +207,6 @@ namespace UnityEngine
                 go._transform._parent = null;
             }
             _roots.Remove(go);
-            go._isPrefab = true;
             var tree = new List<GameObject>();
             _AddTree(go._transform, tree);
             foreach (GameObject part in tree)
@@ -209,11 +222,6 @@ namespace UnityEngine
 
         // ---- what the engine's own types call ----
 
-        internal static void _AddRoot(GameObject go)
-        {
-            _roots.Add(go);
-        }
-
         internal static AsyncOperation _RequestLoad(string name, bool additive)
         {
             if (!_scenes.ContainsKey(name))
@@ -226,7 +234,7 @@ namespace UnityEngine
             return operation;
         }
 
-        // Lifecycle happens only for objects in a scene, and not while a scene's builder runs.
+        // Lifecycle happens only for objects in the scene (not prefabs, not copies being made), and not while a scene's builder runs.
         static bool _CanLive(GameObject go)
         {
             Transform t = go._transform;
@@ -234,7 +242,7 @@ namespace UnityEngine
             {
                 t = t._parent;
             }
-            return _building == 0 && !t._gameObject._isPrefab && _roots.Contains(t._gameObject);
+            return _building == 0 && _roots.Contains(t._gameObject);
         }
 
         internal static void _ComponentAdded(Component c)
@@ -548,20 +556,6 @@ namespace UnityEngine
             _coroutines.RemoveAll(co => co._owner == (object)c);
         }
 
-        /// <summary>Calls a game method as the engine does: an exception it throws is logged (not thrown) and the frame goes on, as in Unity.</summary>
-        public static object Call(object target, MethodInfo method, object[] arguments)
-        {
-            try
-            {
-                return method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, arguments, null);
-            }
-            catch (Exception e)
-            {
-                _LogException(e);
-                return null;
-            }
-        }
-
         internal static T _Guard<T>(Func<T> run, T onException)
         {
             try
@@ -580,7 +574,7 @@ namespace UnityEngine
             string text = "Exception: " + e.GetType().FullName + ": " + e.Message;
             // The game's frames, up to where the engine called in (at most three).
             string[] stack = (e.StackTrace ?? "").Split('\n');
-            for (int i = 0; i < stack.Length && i < 3 && !stack[i].Contains(" System.Reflection."); i++)
+            for (int i = 0; i < stack.Length && i < 3 && !stack[i].Contains(" System.Reflection.") && !stack[i].Contains(" InvokeStub_"); i++)
             {
                 text += "\n  " + stack[i].Trim();
             }

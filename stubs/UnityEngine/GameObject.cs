@@ -11,13 +11,11 @@ namespace UnityEngine
         internal Transform _transform;
         internal bool _activeSelf = true;
         internal bool _dontDestroyOnLoad;
-        // A prefab is a template: out of every scene, never alive (see EngineHost.MakePrefab).
-        internal bool _isPrefab;
 
         /// <summary>A new active root object in the loaded scene.</summary>
         public GameObject(string name) : this(name, false)
         {
-            EngineHost._AddRoot(this);
+            EngineHost._roots.Add(this);
         }
 
         /// <summary>A GameObject in no scene yet (Instantiate places the copy once it is whole).</summary>
@@ -164,7 +162,7 @@ namespace UnityEngine
         Transform _ReplaceTransform(Type type)
         {
             Transform old = _transform;
-            if (old.GetType() == type)
+            if (type.IsInstanceOfType(old))
             {
                 return old;
             }

@@ -19,7 +19,7 @@ namespace UnityEngine
             }
             if (!_gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
             return EngineHost._StartCoroutine(this, routine);

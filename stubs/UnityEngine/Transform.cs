@@ -82,7 +82,7 @@ namespace UnityEngine
             }
             else
             {
-                EngineHost._AddRoot(_gameObject);
+                EngineHost._roots.Add(_gameObject);
             }
             if (worldPositionStays)
             {

@@ -3,6 +3,13 @@ namespace UnityEngine.UI
 {
     public class Toggle : Selectable
     {
-        public bool isOn;
+        [SerializeField]
+        bool m_IsOn;
+
+        public bool isOn
+        {
+            get => m_IsOn;
+            set => m_IsOn = value;
+        }
     }
 }
