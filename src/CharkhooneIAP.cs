@@ -180,6 +180,8 @@ public class CharkhooneIAP : MonoBehaviour
                 {
                     VelmeRel.Alraren.HasUser = false;
                     GameController.Instance.LoadUser(PlayerPrefs.GetString("LastUser"));
+                    // The last player is loaded at start-up already, so LoadUser does nothing here.
+                    VelmeRel.Alraren.ShowIntro();
                 }
                     
             }

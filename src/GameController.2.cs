@@ -113,6 +113,10 @@ public partial class GameController : SceneBase {
 
         CheckFaultyVersions();
 
+        if (PlayerPrefs.HasKey("LastUser")) {
+            User.Load(PlayerPrefs.GetString("LastUser"));
+        }
+
         VelmeRel.Alraren.Instance.iap.CheckInventory();
     }
 

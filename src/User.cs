@@ -18,12 +18,6 @@ public class User
     {
         get
         {
-            // Nothing else loads a player when the game starts, so the last player is loaded on
-            // first use and a restart goes on with the same player.
-            if (currentUser == null && PlayerPrefs.HasKey("LastUser"))
-            {
-                Load(PlayerPrefs.GetString("LastUser"));
-            }
             return currentUser;
         }
     }
@@ -57,8 +51,8 @@ public class User
     public event Action<int, int> OnSelectedBikeColorChanged;
 
     // Fields of the name keyboard and operator billing part (GameController.cs), which keeps
-    // them in ObscuredPrefs itself.
-    public bool FirstTime;
+    // them in ObscuredPrefs itself. A new user has yet to make the first subscription.
+    public bool FirstTime = true;
     public int ActivePrice;
     public int testCount;
     public int FinishChance;
@@ -434,9 +428,9 @@ public class User
                 done();
             }
         }
-        else if (failed != null)
+        else
         {
-            failed();
+            _NotEnoughCoins(price, failed);
         }
     }
 
@@ -450,7 +444,20 @@ public class User
                 done();
             }
         }
-        else if (failed != null)
+        else
+        {
+            _NotEnoughCoins(price, failed);
+        }
+    }
+
+    /// <summary>
+    /// A purchase short of coins is refused, and the coins window opens to get more.
+    /// </summary>
+    void _NotEnoughCoins(int price, Action failed)
+    {
+        Debug.Log("not enough coins: " + Coins + " of " + price);
+        CommonUI.Instance.moreCoinsWindow.Activate();
+        if (failed != null)
         {
             failed();
         }
@@ -562,9 +569,9 @@ public class User
                 done();
             }
         }
-        else if (failed != null)
+        else
         {
-            failed();
+            _NotEnoughCoins(firstPayment, failed);
         }
     }
 

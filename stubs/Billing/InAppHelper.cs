@@ -14,8 +14,9 @@ public static class InAppHelper
 
     static string msisdn = string.Empty;
 
-    // SKUs a test recorded whose purchase has not been delivered to a launch yet.
-    static readonly HashSet<string> undelivered = new HashSet<string>();
+    // SKUs a test recorded whose purchase has not been delivered to a launch yet, kept in a file
+    // too, since the test records it before the game starts.
+    const string UndeliveredFileName = "billing-undelivered.txt";
 
     public static void initHelper(string publicKey, string part1, string part2, bool debug)
     {
@@ -74,7 +75,9 @@ public static class InAppHelper
             owned.Add(sku);
             _WriteOwned(owned);
         }
+        List<string> undelivered = _ReadOwned(UndeliveredFileName);
         undelivered.Add(sku);
+        _WriteOwned(undelivered, UndeliveredFileName);
     }
 
     // A recorded, still owned SKU is delivered with its token; anything else is not paid.
@@ -82,8 +85,10 @@ public static class InAppHelper
     {
         IabResult result;
         Purchase purchase;
+        List<string> undelivered = _ReadOwned(UndeliveredFileName);
         if (undelivered.Remove(sku) && _ReadOwned().Contains(sku))
         {
+            _WriteOwned(undelivered, UndeliveredFileName);
             Debug.Log("billing: purchase of " + sku + " delivered");
             result = new IabResult(IabResult.ResponseOk);
             purchase = new Purchase(sku, _Token(sku), msisdn);
@@ -104,26 +109,26 @@ public static class InAppHelper
         return "token." + sku;
     }
 
-    static string _OwnedPath()
+    static string _OwnedPath(string file = OwnedFileName)
     {
-        return Path.Combine(Application.persistentDataPath, OwnedFileName);
+        return Path.Combine(Application.persistentDataPath, file);
     }
 
-    static List<string> _ReadOwned()
+    static List<string> _ReadOwned(string file = OwnedFileName)
     {
         List<string> owned = new List<string>();
-        if (File.Exists(_OwnedPath()))
+        if (File.Exists(_OwnedPath(file)))
         {
-            foreach (string line in File.ReadAllLines(_OwnedPath()))
+            foreach (string line in File.ReadAllLines(_OwnedPath(file)))
                 if (line.Length > 0)
                     owned.Add(line);
         }
         return owned;
     }
 
-    static void _WriteOwned(List<string> owned)
+    static void _WriteOwned(List<string> owned, string file = OwnedFileName)
     {
         Directory.CreateDirectory(Application.persistentDataPath);
-        File.WriteAllLines(_OwnedPath(), owned);
+        File.WriteAllLines(_OwnedPath(file), owned);
     }
 }

@@ -33,11 +33,16 @@ namespace UnityEngine
             return EngineHost._RequestLoad(levelName, true);
         }
 
-        /// <summary>Nothing is opened here: the address is logged and kept in EngineHost.OpenedUrls.</summary>
+        /// <summary>
+        /// Nothing is opened here: the address is logged and kept in EngineHost.OpenedUrls. As on a
+        /// device, the game goes to the background for it and the player comes back: paused, then resumed.
+        /// </summary>
         public static void OpenURL(string url)
         {
             EngineHost.OpenedUrls.Add(url);
             EngineHost.Log("OpenURL: " + url);
+            EngineHost.SendApplicationPause(true);
+            EngineHost.SendApplicationPause(false);
         }
 
         /// <summary>Logs and raises EngineHost.QuitRequested; the host ends the run.</summary>

@@ -475,11 +475,13 @@ namespace UnityEngine
             {
                 _building--;
             }
-            foreach (GameObject root in _roots.ToArray())
+            // Each object, as built: one that an earlier Awake moved under another root comes
+            // alive too (a store section moves its view into the store's content).
+            foreach (GameObject go in new List<GameObject>(AllGameObjects))
             {
-                if (root.activeInHierarchy)
+                if (go.activeInHierarchy)
                 {
-                    _Activated(root);
+                    _Activated(go);
                 }
             }
         }
