@@ -11,6 +11,7 @@ namespace Player
             GameObject root = Player.Build.Go("testIAB");
             TestIABScene scene = Player.Build.Add<TestIABScene>(root);
             scene.scene = Scenes.TestIAB;
+            Loader.Label("In-app billing test", root.transform);
         }
     }
 }

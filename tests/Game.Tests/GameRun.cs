@@ -41,6 +41,14 @@ namespace Game.Tests
             Call(context, "Stubs", "InAppHelper", "RecordPurchaseForTests", sku);
         }
 
+        /// <summary>Records a gift with the gift service stand-in, handed over when the gift window shows.</summary>
+        public void RecordGift(int categoryIndex, int item)
+        {
+            GameContext context = new GameContext();
+            Call(context, "Stubs", "UnityEngine.EngineHost", "Reset", DataPath, 1);
+            Call(context, "Stubs", "SytaVel.FetchGifts", "RecordGiftForTests", categoryIndex, item);
+        }
+
         /// <summary>Starts the game, types the commands one a line and returns all it printed.</summary>
         public string Start(params string[] commands)
         {

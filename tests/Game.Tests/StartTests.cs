@@ -94,6 +94,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Gifts_CoinsCollectedWhenTheGiftWindowShows()
+        {
+            using var run = new GameRun();
+            run.RecordGift(-1, 500);
+            string[] screens = Screens(StartAsAli(run, "click MainMenuController.PhoneButton_Click", "wait 2", "screen"));
+
+            Assert.Contains("coinsText: 1,800", screens[3]);
+        }
+
+        [Fact]
         public void Japan_RefusedBeforeTheStoryEnds()
         {
             using var run = new GameRun();
