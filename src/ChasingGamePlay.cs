@@ -70,6 +70,7 @@ public class ChasingGamePlay : Gameplay
 
     public override void PrepareHero()
     {
+        baseHero = heroController;
         Bike bike = User.CurrentUser.InstantiateSelectedBike();
         bikeThief.SetBike(bike);
         User.CurrentUser.DressUp(heroDresser);

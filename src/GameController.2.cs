@@ -55,7 +55,7 @@ public partial class GameController : SceneBase {
         get { return currentLoading; }
     }
 
-    public GameSession gameSession;
+    public GameSession gameSession = new GameSession();
 
     private Conversation currentConversation;
     public Conversation CurrentConversation {

@@ -91,7 +91,7 @@ public class HUD : MonoBehaviour
 
         touchPad.OnTouch += new TouchPad.touchDelegate(touchPad_OnTouch);
 
-        moveBalancePanel.OnFailed+=new GameController.generalDelegate(moveBalancePanel_OnFailed);
+        if (NormalGamePlay.Instance != null) moveBalancePanel.OnFailed+=new GameController.generalDelegate(moveBalancePanel_OnFailed);
 
         // Hidden at start unless a companion was already assigned.
         if (!distanceIndicator.HasCompanion)

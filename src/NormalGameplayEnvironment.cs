@@ -354,7 +354,7 @@ public class NormalGameplayEnvironment : Environment
         float x = WantXInLane(Environment.Instance.cameraManager.cameraInfo.CameraBounds.xMax - objects[index].leftX + 1.0f, lane);
 
         //check if good for setting up
-        Obstacle[] lastobstacles = Environment.Instance.GetObstaclesInTheWay(lane, objects[index].myTransform.position.x + objects[index].LeftX - 1.0f, objects[index].myTransform.position.x + objects[index].RightX + 5.0f, null);
+        Obstacle[] lastobstacles = Environment.Instance.GetObstaclesInTheWay(lane, x + objects[index].LeftX - 1.0f, x + objects[index].RightX + 5.0f, null);
         if (lastobstacles != null && lastobstacles.Length > 0)
         {
             Debug.Log("found " + lastobstacles[0].name + " in lane " + lane + ", position " + x + ", prevented from generating a new one", lastobstacles[0]);

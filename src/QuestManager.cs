@@ -185,13 +185,13 @@ public class QuestManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// A new quest of a type none of the other slots holds, its target, obstacle and metres picked
-    /// from the settings' ranges.
+    /// A new quest of a type none of the other slots holds and the settings give a target (a type
+    /// they give none is not offered), its target, obstacle and metres picked from their ranges.
     /// </summary>
     Quest _MakeNewQuest(int index) {
         List<QuestType> types = new List<QuestType>();
         foreach (QuestType type in System.Enum.GetValues(typeof(QuestType))) {
-            if (!_IsTypeInOtherSlots(type, index)) {
+            if (!_IsTypeInOtherSlots(type, index) && settings.maxTarget[(int)type] > 0) {
                 types.Add(type);
             }
         }

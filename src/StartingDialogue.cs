@@ -67,9 +67,9 @@ public class StartingDialogue : MonoBehaviour {
 		else
 		{
 			Debug.Log(name + " ended");
-			// Recorded under this object's name, then the object is destroyed, so the sequence
-			// plays only once.
-			User.CurrentUser.HeardDialogue(name);
+			// Recorded under the prefab's name (this copy's without the "(Clone)" Instantiate adds,
+			// as StoryLine looks it up), then the object is destroyed, so the sequence plays only once.
+			User.CurrentUser.HeardDialogue(name.Replace("(Clone)", string.Empty));
 			Destroy(gameObject);
 		}
 	}

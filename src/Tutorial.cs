@@ -61,7 +61,7 @@ public class Tutorial : MonoBehaviour
 	{
 		get
 		{
-			return (Instance.isActive || NormalGamePlay.Instance.IsTutorial);
+			return (Instance.isActive || (NormalGamePlay.Instance != null && NormalGamePlay.Instance.IsTutorial));
 		}
 	}
 

@@ -345,18 +345,14 @@ public class User
         }
     }
 
-    /// <summary>
-    /// A starting dialogue records the name of its instantiated copy, so the "(Clone)" Instantiate
-    /// adds is left out and the prefab's name finds it.
-    /// </summary>
     public bool AlreadyHeardDialogue(string dialogueName)
     {
-        return PlayerData.GetInt("heard_" + dialogueName.Replace("(Clone)", string.Empty), 0) == 1;
+        return PlayerData.GetInt("heard_" + dialogueName, 0) == 1;
     }
 
     public void HeardDialogue(string dialogueName)
     {
-        PlayerData.SetInt("heard_" + dialogueName.Replace("(Clone)", string.Empty), 1);
+        PlayerData.SetInt("heard_" + dialogueName, 1);
     }
 
     /// <summary>
