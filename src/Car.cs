@@ -257,7 +257,7 @@ public class Car : Obstacle
     bool MustRush()
     {
         // Once the car is fully behind the hero's start, it never rushes.
-        if(myTransform.position.x + RightX < NormalGamePlay.Instance.heroController.StartX)
+        if(myTransform.position.x + RightX < Gameplay.Instance.baseHero.StartX)
         {
             return false;
         }
@@ -272,7 +272,7 @@ public class Car : Obstacle
 
     bool IsSirenAlarmOn()
     {
-        return NormalGamePlay.Instance.heroController.HasSiren && NormalGamePlay.Instance.heroController.SirenBike.IsSirenAlarmOn;
+        return NormalGamePlay.Instance != null && NormalGamePlay.Instance.heroController.HasSiren && NormalGamePlay.Instance.heroController.SirenBike.IsSirenAlarmOn;
     }
 
     /// <summary>

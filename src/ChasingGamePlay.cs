@@ -130,6 +130,7 @@ public class ChasingGamePlay : Gameplay
     {
         base.EnvironmentLoaded(environment);
         heroController.enabled = true;
+        heroController.IsCounting = true;
         heroController.SetDefaultLane(environment.DefaultLane);
         bikeThief.SetDefaultLane(environment.DefaultLane);
         // The donkey and thief appear 1 s after load, in lane 1; the thief appears 6 units ahead

@@ -150,7 +150,7 @@ public class GameplayUI : SceneBase
     {
         readyToStart = true;
 
-        NormalGamePlay.Instance.ReadyToStart();
+        if (NormalGamePlay.Instance != null) NormalGamePlay.Instance.ReadyToStart();
     }
 
     public void ShowStoryPanel()

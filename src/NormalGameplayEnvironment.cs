@@ -264,7 +264,7 @@ public class NormalGameplayEnvironment : Environment
 
     protected void CheckForPeople()
     {
-        if (GameplayUI.Instance.hud.DistanceCovered >= peopleMeter + peopleDistance)
+        if (NormalGamePlay.Instance != null && GameplayUI.Instance.hud.DistanceCovered >= peopleMeter + peopleDistance)
         {
             peopleMeter = GameplayUI.Instance.hud.DistanceCovered;
             if (!NormalGamePlay.Instance.heroController.HasCompanion && Random.value <= hitchhikerChance)

@@ -112,7 +112,7 @@ public class RunnerHeroController : HeroController {
     public override void LaneChangedTo(int newLane, int prevLane) {
 
         base.LaneChangedTo(newLane, prevLane);
-
+        laneManager.ChangeLane(prevLane, newLane);
     }
 
     public void SetDefaultLane(int defaultLane) {

@@ -82,6 +82,11 @@ public class Tunnel : MonoBehaviour
 
     void Update()
     {
+        // Done once its end is behind the camera, so the road's spawning goes on after it.
+        if (endX < Environment.Instance.cameraManager.cameraInfo.CameraBounds.xMin)
+        {
+            Deactivate();
+        }
         if (isStillOn)
         {
             // Pieces are recycled in order, one per frame at most, 4 units past the left camera

@@ -133,6 +133,7 @@ namespace Player
             car.laneManager = go.AddComponent<ObjectLaneManager>();
             car.laneManager.car = car;
             car.laneManager.laneChangeDuration = 0.5f;
+            Loader.Label(name, go.transform);
             return Player.Build.Prefab(go);
         }
 
@@ -143,6 +144,7 @@ namespace Player
             obstacle.Text = text;
             obstacle.leftX = -halfLength;
             obstacle.rightX = halfLength;
+            Loader.Label(text, obstacle.transform);
             return obstacle;
         }
 

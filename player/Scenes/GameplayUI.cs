@@ -94,6 +94,8 @@ namespace Player
             }
             Loader.Label("Go", window.letsGoButton.transform);
             Loader.Label("No thanks", Player.Build.Go("Close", window.transform).transform);
+            // Hidden until GameplayUI opens it.
+            window.gameObject.SetActive(false);
             return window;
         }
 

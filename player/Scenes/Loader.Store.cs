@@ -129,8 +129,10 @@ namespace Player
             Build.Go("badane", go.transform).AddComponent<MeshRenderer>();
             bike.rearWheelTransform = Build.Go("charkh aghab", go.transform).transform;
             bike.rearWheelTransform.gameObject.AddComponent<MeshRenderer>();
+            bike.rearWheelTransform.localPosition = new Vector3(-0.6f, 0, 0);
             bike.frontWheelTransform = Build.Go("charkh jolo", go.transform).transform;
             bike.frontWheelTransform.gameObject.AddComponent<MeshRenderer>();
+            bike.frontWheelTransform.localPosition = new Vector3(0.6f, 0, 0);
             Build.Go("Plate", go.transform).AddComponent<TextMesh>().text = name;
             if (siren)
             {

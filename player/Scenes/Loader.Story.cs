@@ -11,8 +11,6 @@ namespace Player
     /// </summary>
     static partial class Loader
     {
-        const float ExitAt = 0.5f;
-
         static partial void FillStory(StoryLine story, Formats formats)
         {
             story.tag = "main-story";
@@ -57,9 +55,9 @@ namespace Player
                     triggers = new StoryTrigger[0],
                 },
                 _Part(StoryPartType.Distance, 100, "Ride north to the wedding in Jade Shomaal.",
-                    _Trigger(ExitAt, StoryTriggerType.StopTheCameraAndLetHeroExit, _City(Environments.JadeShomaal, "Jade Shomaal"))),
+                    _Trigger(0.5f, StoryTriggerType.StopTheCameraAndLetHeroExit, _City(Environments.JadeShomaal, "Jade Shomaal"))),
                 _Part(StoryPartType.Distance, 100, "Ride back home to Tehran.",
-                    _Trigger(ExitAt, StoryTriggerType.StopTheCameraAndLetHeroExit, _City(Environments.Tehran, "Tehran"))),
+                    _Trigger(0.5f, StoryTriggerType.StopTheCameraAndLetHeroExit, _City(Environments.Tehran, "Tehran"))),
                 _Part(StoryPartType.Distance, 60, "Get home.",
                     _Trigger(1f, StoryTriggerType.StopTheHero,
                         new StoryTriggerAction { type = StoryTriggerActionType.ConversationSomeOne,

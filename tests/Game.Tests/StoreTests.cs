@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -14,7 +15,23 @@ namespace Game.Tests
 
         static string Slot(int n, string method = "Button_Clicked") => "click StoreSlot#" + n + "." + method;
 
+        static readonly string[] Round = { "click MainMenuController.StartButton_Click 2", "wait 3" };
+        static readonly string[] Crash = { "click HUD.CrashButton_Click", "wait 5" };
+        static readonly string[] OnInstalments = { Slot(1, "MorgageButton_Clicked"), "click MorgageWindow.OKButton_Click", Slot(1), Close, "wait 2" };
+
         static string[] Screens(string output) => output.Split("== screen ==");
+
+        static int Coins(string screen) => int.Parse(Regex.Match(screen, @"coinsText: ([\d,]+)").Groups[1].Value.Replace(",", ""));
+
+        static string[] Join(params string[][] parts)
+        {
+            var all = new List<string>();
+            foreach (string[] part in parts)
+            {
+                all.AddRange(part);
+            }
+            return all.ToArray();
+        }
 
         /// <summary>A subscribed start that registers Ali (1,300 coins, the daily reward) and opens a store category, then the commands.</summary>
         static string[] InStore(GameRun run, int category, params string[] then)
@@ -108,6 +125,46 @@ namespace Game.Tests
             Assert.Contains("coinsText: 147", screens[4]);
             Assert.DoesNotContain("Slot 1/morgageOverlay", screens[4]);
             Assert.DoesNotContain("Slot 1/lockOverlay", screens[4]);
+        }
+
+        [Fact]
+        public void BikeOnInstalments_PaidOffOverRounds()
+        {
+            using var run = new GameRun();
+            // Bike 2 on the six instalments offered; each round's game over asks for one.
+            string[] screens = InStore(run, 5, Join(OnInstalments, Round, Crash, new[] { "screen", "click PayMorgageWindow.PayButton_Click", "wait 1", "screen",
+                "click GameOverMenu.RestartButton_Click", "wait 3" }, Crash, new[] { "screen", "click PayMorgageWindow.PayAllButton_Click", "wait 1", "screen" }));
+
+            Assert.Contains("Bike 2(Clone)/Plate: Bike 2", screens[1]);
+            Assert.Contains("Pay Instalment/descText: 6 payments of 147 coins left, 882 coins in all", screens[1]);
+            Assert.Equal(Coins(screens[1]) - 147, Coins(screens[2]));
+            Assert.Contains("Instalment/roundsText: 1 rounds to the next instalment", screens[2]);
+            Assert.Contains("Pay Instalment/descText: 5 payments of 147 coins left, 735 coins in all", screens[3]);
+            Assert.Equal(Coins(screens[3]) - 735, Coins(screens[4]));
+            Assert.Contains("Game Over/Label", screens[4]);
+            Assert.DoesNotContain("Instalment/roundsText", screens[4]);
+        }
+
+        [Fact]
+        public void OverdueInstalment_TakesTheItemBackUntilPaid()
+        {
+            using var run = new GameRun();
+            // The first instalment is left unpaid: overdue after the second round, the bike is gone at the third's start.
+            string[] screens = InStore(run, 5, Join(OnInstalments, Round, Crash, new[] { "click PayMorgageWindow.CloseButton_Click", "click GameOverMenu.RestartButton_Click",
+                "wait 3" }, Crash, new[] { "screen", "click GameOverMenu.RestartButton_Click", "wait 3", "screen", "click HUD.PauseButton_Click",
+                "click PauseWindow.StoreButton_Click", "wait 3", Category(5), "wait 2", Slot(1), "wait 1", "screen", "click CurrentMorgageItemWindow.PayButton_Click",
+                Category(5), Slot(1), "wait 1", "screen" }));
+
+            Assert.Contains("Bike 2(Clone)/Plate: Bike 2", screens[1]);
+            Assert.Contains("Instalment/roundsText: Instalment overdue", screens[1]);
+            Assert.DoesNotContain("Pay Instalment/", screens[1]);
+            Assert.Contains("Bike 1(Clone)/Plate: Bike 1", screens[2]);
+            Assert.Contains("Slot 0/selectedOverlay: Selected", screens[3]);
+            Assert.Contains("Slot 1/lockMorgageOverlay: Locked: instalment overdue", screens[3]);
+            Assert.Contains("payOverDuePaymentLayout: Your instalment is overdue", screens[3]);
+            Assert.Contains("Slot 1/selectedOverlay: Selected", screens[4]);
+            Assert.Contains("Slot 1/morgageOverlay/morgageText: 5 payments left", screens[4]);
+            Assert.Contains("1-Bikes/Bike Parent/Bike 2(Clone)/Plate: Bike 2", screens[4]);
         }
     }
 }
