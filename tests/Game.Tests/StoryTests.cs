@@ -96,8 +96,9 @@ namespace Game.Tests
         public void ExitTrigger_TheHeroRidesOut_AndTheNextRoundIsInTheNextCity()
         {
             using var run = new GameRun();
-            string output = At(run, 8, 40, Story, "wait 3", "click TehranEnvironment.IsInSideWalk 0", Go, "wait 10", "screen",
-                "click JadeShomalEnvironment.IsInSideWalk 0", "click HUD.PauseButton_Click", "click PauseWindow.MainMenuButton_Click", "wait 3", Position[0], Position[1], Position[2], Position[3]);
+            // The probe clicks answer "no active ..." when that city is not the one loaded.
+            string output = At(run, 8, 40, new[] { Story, "wait 3", "click TehranEnvironment.IsInSideWalk 0", Go, "wait 10", "screen",
+                "click JadeShomalEnvironment.IsInSideWalk 0", "click HUD.PauseButton_Click", "click PauseWindow.MainMenuButton_Click", "wait 3" }.Concat(Position).ToArray());
             string[] screens = Screens(output);
 
             Assert.DoesNotContain("no active TehranEnvironment", output);

@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Job 5 in the other cities, with their own rules; job 8, the stunt move; job 9, the hitchhiker.</summary>
+    public class CitiesTests
+    {
+        const string CloseOffers = "click StartOffersWindow.CloseButton_Click";
+
+        /// <summary>
+        /// The commands that start a round in a city from the main menu (1 Jade Shomaal ... 6 Japan)
+        /// and close the story's items-needed window, leaving the start offers open.
+        /// </summary>
+        static string[] Start(int city) => new[] { "click MainMenuController.StartButton_Click " + city, "wait 3", "click StoryItemsNeededWindow.CloseButton_Click", "wait 1" };
+
+        /// <summary>
+        /// A subscribed start that registers Sara, takes the daily reward (1300 coins), moves the
+        /// story past the tutorial with the main menu's cheat, starts a round in the city, then the
+        /// commands; its screens.
+        /// </summary>
+        static string[] Round(GameRun run, int city, params string[] then)
+        {
+            var commands = new List<string> { "type RegisterNameWindow.nameField Sara", "click RegisterNameWindow.OKButton_Click",
+                "click SelectModeSceneController.NormalVersionButton_Click", "wait 3", "click MessageBox.OKButton_Click" };
+            for (int i = 0; i < 5; i++)
+            {
+                commands.Add("click MainMenuController.Cheat_Click 2");
+            }
+            commands.AddRange(new[] { "click MessageBox.YesButton_Click", "click MessageBox.OKButton_Click" });
+            commands.AddRange(Start(city));
+            commands.AddRange(then);
+            run.RecordPurchase();
+            return run.Start(commands.ToArray()).Split("== screen ==");
+        }
+
+        static int Coins(string screen) => int.Parse(Regex.Match(screen, @"coinsText: ([\d,]+)").Groups[1].Value.Replace(",", ""));
+
+        [Fact]
+        public void EachCity_RoundMeetsItsCarsAndObstacles_ACrashEndsIt()
+        {
+            using var run = new GameRun();
+            var cities = new Dictionary<int, string> { [1] = "Jade Shomaal", [3] = "Raamsar", [4] = "Autoban", [5] = "Isfahan", [6] = "Japan" };
+            var commands = new List<string> { CloseOffers, "wait 40", "screen" };
+            foreach (int city in new[] { 3, 4, 5, 6 })
+            {
+                commands.AddRange(new[] { "click GameOverMenu.MainMenuButton_Click", "wait 3" });
+                commands.AddRange(Start(city));
+                commands.AddRange(new[] { CloseOffers, "wait 40", "screen" });
+            }
+            string[] screens = Round(run, 1, commands.ToArray());
+
+            int i = 1;
+            foreach (string city in cities.Values)
+            {
+                Assert.Contains("Game Over/Label: Game over", screens[i]);
+                Assert.Matches(@"Game Over/Distance: m [1-9]\d*/\d", screens[i]);
+                Assert.Matches(city + @"/Cars/Car \d+/Label: ", screens[i]);
+                Assert.Matches(city + @"/[^/\n]+/Label: ", screens[i]);
+                i++;
+            }
+            Assert.DoesNotContain("Error", string.Join("", screens));
+        }
+
+        [Fact]
+        public void JadeShomaal_ShouldersShutInsideTheTunnel_RoadGoesOnAfterIt()
+        {
+            using var run = new GameRun();
+            // A 600 m rush, lane 2 to 1 inside the tunnel, then 1 to 0 once it is behind.
+            string[] screens = Round(run, 1, "click StartOfferSlot#1.Button_Click", "click StartOffersWindow.LetsGoButton_Click", "wait 10.5", "screen",
+                "swipe up", "swipe up", "wait 4", "screen", "swipe up", "wait 1");
+
+            Assert.Contains("Jade Shomaal/Tunnel/Label: Tunnel", screens[1]);
+            Assert.DoesNotContain("can't change lane to 1", screens[2]);
+            Assert.Contains("can't change lane to 0, hero stays at lane 1", screens[2]);
+            // Past the tunnel its shoulders open again and obstacles come on the road again.
+            Assert.DoesNotContain("Tunnel", screens[3]);
+            Assert.Matches(@"Jade Shomaal/(Rock|Puddle|Cow)/Label", screens[3]);
+            Assert.DoesNotContain("can't change lane to 0", screens[3]);
+        }
+
+        [Fact]
+        public void Autoban_TheRailBetweenTheReverseLanesAndTheOthers_CrashesAHeroCrossingIt()
+        {
+            using var run = new GameRun();
+            // From lane 4 to 3 on the hero's side, then across the rail into the reverse lane 2.
+            string[] screens = Round(run, 4, CloseOffers, "swipe up", "wait 3", "screen", "swipe up", "wait 4", "screen");
+
+            Assert.Contains("Autoban/Guard Rail/Label: Guard Rail", screens[1]);
+            Assert.Contains("HUD/Distance: 7 m", screens[1]);
+            Assert.Contains("Game Over/Distance: m 7/", screens[2]);
+        }
+
+        [Fact]
+        public void Move_BalanceTutorialPausesFirst_PaysThreeCoinsASecond_FailsPastTheEdge()
+        {
+            using var run = new GameRun();
+            // Along the sidewalk, a brake to let a car by, up to the move place in lane 1.
+            string[] screens = Round(run, 3, CloseOffers, "swipe down", "swipe down", "wait 18", "click ChargingButton.BrakeButton_Hold", "wait 2",
+                "click ChargingButton.BrakeButton_Release", "wait 0.5", "swipe up", "swipe up", "swipe up", "wait 2", "screen", "wait 1", "screen",
+                "click MoveBalanceTutorial.Button_Click", "click HUD.HornButton_Click", "wait 1.1", "screen",
+                // Accelerate pushes the balance past its edge; then off to the sidewalk.
+                "click HUD.WheelieButton_Down", "wait 1", "click HUD.WheelieButton_Up", "screen", "swipe up", "wait 2", "screen");
+
+            Assert.Contains("Move Balance Tutorial/Label: Keep your balance", screens[1]);
+            Assert.Equal(screens[1], screens[2]);
+            int coins = Coins(screens[1]);
+            Assert.DoesNotContain("Move Balance Tutorial", screens[3]);
+            Assert.Equal(coins + 3, Coins(screens[3]));
+            Assert.Equal(coins + 3, Coins(screens[4]));
+            Assert.Equal(coins + 3, Coins(screens[5]));
+            Assert.Contains("HUD/Distance", screens[5]);
+        }
+
+        [Fact]
+        public void Hitchhiker_PickedUp_CountsDownTheMetres_DroppedOffForCoins()
+        {
+            using var run = new GameRun();
+            // Isfahan's sidewalk is clear; a brake lets a car by, then up to the hitchhiker in lane 2 and back.
+            string[] screens = Round(run, 5, CloseOffers, "swipe down", "swipe down", "wait 16", "click ChargingButton.BrakeButton_Hold", "wait 1.2",
+                "click ChargingButton.BrakeButton_Release", "wait 0.3", "swipe up", "swipe up", "wait 1", "swipe down", "swipe down", "screen",
+                "wait 10", "screen", "wait 25", "screen");
+
+            int total = int.Parse(Regex.Match(screens[1], @"Passenger Distance/remainingText: (\d+) m").Groups[1].Value);
+            Assert.Contains("Passenger Distance/remainingText: " + (total - 70), screens[2]);
+            Assert.DoesNotContain("Passenger Distance", screens[3]);
+            Assert.True(Coins(screens[3]) - Coins(screens[2]) >= total / 10);
+        }
+    }
+}
