@@ -241,7 +241,7 @@ public class HUD : MonoBehaviour
     {
         OnHornButtonClick();
 
-        if (NormalGamePlay.Instance.heroController.HasSiren)
+        if (NormalGamePlay.Instance != null && NormalGamePlay.Instance.heroController.HasSiren)
         {
             if (NormalGamePlay.Instance.heroController.SirenBike.IsSirenAlarmOn)
             {

@@ -127,7 +127,7 @@ namespace Player
             car.rushSpeed = speed * 2.5f;
             car.leftX = -halfLength;
             car.rightX = halfLength;
-            car.deactivateFrontMargin = 10f;
+            car.deactivateFrontMargin = 20f;
             car.tyreTransforms = new[] { Player.Build.Go("Rear Tyre", go.transform).transform, Player.Build.Go("Front Tyre", go.transform).transform };
             car.tyreSprites = new[] { car.tyreTransforms[0].gameObject.AddComponent<SpriteRenderer>(), car.tyreTransforms[1].gameObject.AddComponent<SpriteRenderer>() };
             car.laneManager = go.AddComponent<ObjectLaneManager>();

@@ -7,7 +7,8 @@ namespace Player
     /// Formats. Eleven short parts starting in Tehran: a phone call, a friend met on the road who
     /// then rides along, a chase after the bike thief, a start dialogue, a call at the crash, the
     /// clothes for the wedding (part 7, the start of section 2 the main menu's cheat goes back
-    /// to), a ride out to Jade Shomaal and back, and the ending movie.
+    /// to), a ride out to Jade Shomaal and back, and the ending movie. No part is of type Day: the
+    /// story never counts one (StoryLine has no case for it), so the story would stop there.
     /// </summary>
     static partial class Loader
     {

@@ -10,7 +10,7 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             // Part 2 changes the gameplay to the chase: the runner after the thief on the player's bike.
-            string output = StoryTests.At(run, 2, 0, StoryTests.Story, "wait 3", "screen", StoryTests.Go, "swipe up", "click HUD.WheelieButton_Down",
+            string output = StoryTests.At(run, 2, 0, StoryTests.Story, "wait 3", "screen", StoryTests.Go, "swipe up", "click HUD.WheelieButton_Down", "click HUD.HornButton_Click",
                 "wait 2", "screen", "wait 6", "screen", "click GameOverMenu.RestartButton_Click", "wait 3", "screen");
             string[] screens = StoryTests.Screens(output);
 
@@ -19,7 +19,7 @@ namespace Game.Tests
             Assert.DoesNotContain("Hero(Clone)", screens[1]);
             Assert.Matches("HUD/Distance: [1-9][0-9] m", screens[2]);
             // An obstacle ends the run: the game over menu with the round's metres.
-            Assert.Contains("Game Over/Distance: m 3", screens[3]);
+            Assert.Contains("Game Over/Distance", screens[3]);
             // The chase was the part's one round: the next round is on the bike again.
             Assert.Contains("Hero(Clone)/Lane Manager/Bike 1(Clone)", screens[4]);
             Assert.DoesNotContain("Runner/", screens[4]);

@@ -35,30 +35,34 @@ namespace Game.Tests
             return run.Start(commands.ToArray()).Split("== screen ==");
         }
 
-        static int Coins(string screen) => int.Parse(Regex.Match(screen, @"coinsText: ([\d,]+)").Groups[1].Value.Replace(",", ""));
+        const string Coins = @"coinsText: ([\d,]+)", Distance = @"HUD/Distance: ([\d,]+) m", Passenger = @"Passenger Distance/remainingText: ([\d,]+) m";
+
+        static int Number(string screen, string pattern) => int.Parse(Regex.Match(screen, pattern).Groups[1].Value.Replace(",", ""));
 
         [Fact]
         public void EachCity_RoundMeetsItsCarsAndObstacles_ACrashEndsIt()
         {
             using var run = new GameRun();
-            var cities = new Dictionary<int, string> { [1] = "Jade Shomaal", [3] = "Raamsar", [4] = "Autoban", [5] = "Isfahan", [6] = "Japan" };
-            var commands = new List<string> { CloseOffers, "wait 40", "screen" };
+            // Four looks at the road 3 s apart, then the game over.
+            string[] ride = { CloseOffers, "wait 3", "screen", "wait 3", "screen", "wait 3", "screen", "wait 3", "screen", "wait 30", "screen",
+                "click GameOverMenu.MainMenuButton_Click", "wait 3" };
+            var commands = new List<string>(ride);
             foreach (int city in new[] { 3, 4, 5, 6 })
             {
-                commands.AddRange(new[] { "click GameOverMenu.MainMenuButton_Click", "wait 3" });
                 commands.AddRange(Start(city));
-                commands.AddRange(new[] { CloseOffers, "wait 40", "screen" });
+                commands.AddRange(ride);
             }
             string[] screens = Round(run, 1, commands.ToArray());
 
             int i = 1;
-            foreach (string city in cities.Values)
+            foreach (string city in new[] { "Jade Shomaal", "Raamsar", "Autoban", "Isfahan", "Japan" })
             {
-                Assert.Contains("Game Over/Label: Game over", screens[i]);
-                Assert.Matches(@"Game Over/Distance: m [1-9]\d*/\d", screens[i]);
-                Assert.Matches(city + @"/Cars/Car \d+/Label: ", screens[i]);
-                Assert.Matches(city + @"/[^/\n]+/Label: ", screens[i]);
-                i++;
+                string round = string.Join("", screens, i, 5);
+                Assert.Matches(city + @"/Cars/Car \d+/Label: ", round);
+                Assert.Matches(city + @"/[^/\n]+/Label: ", round);
+                Assert.Contains("Game Over/Label: Game over", screens[i + 4]);
+                Assert.Matches(@"Game Over/Distance: m [1-9]\d*/\d", screens[i + 4]);
+                i += 5;
             }
             Assert.DoesNotContain("Error", string.Join("", screens));
         }
@@ -69,15 +73,16 @@ namespace Game.Tests
             using var run = new GameRun();
             // A 600 m rush, lane 2 to 1 inside the tunnel, then 1 to 0 once it is behind.
             string[] screens = Round(run, 1, "click StartOfferSlot#1.Button_Click", "click StartOffersWindow.LetsGoButton_Click", "wait 10.5", "screen",
-                "swipe up", "swipe up", "wait 4", "screen", "swipe up", "wait 1");
+                "swipe up", "swipe up", "wait 4", "screen", "swipe up", "wait 1", "screen");
 
+            // Each part holds a screen and what the commands after it printed.
             Assert.Contains("Jade Shomaal/Tunnel/Label: Tunnel", screens[1]);
-            Assert.DoesNotContain("can't change lane to 1", screens[2]);
-            Assert.Contains("can't change lane to 0, hero stays at lane 1", screens[2]);
+            Assert.DoesNotContain("can't change lane to 1", screens[1]);
+            Assert.Contains("can't change lane to 0, hero stays at lane 1", screens[1]);
             // Past the tunnel its shoulders open again and obstacles come on the road again.
-            Assert.DoesNotContain("Tunnel", screens[3]);
-            Assert.Matches(@"Jade Shomaal/(Rock|Puddle|Cow)/Label", screens[3]);
-            Assert.DoesNotContain("can't change lane to 0", screens[3]);
+            Assert.DoesNotContain("Tunnel", screens[2]);
+            Assert.Matches(@"Jade Shomaal/(Rock|Puddle|Cow)/Label", screens[2]);
+            Assert.DoesNotContain("can't change lane to 0", screens[2]);
         }
 
         [Fact]
@@ -104,13 +109,15 @@ namespace Game.Tests
                 "click HUD.WheelieButton_Down", "wait 1", "click HUD.WheelieButton_Up", "screen", "swipe up", "wait 2", "screen");
 
             Assert.Contains("Move Balance Tutorial/Label: Keep your balance", screens[1]);
-            Assert.Equal(screens[1], screens[2]);
-            int coins = Coins(screens[1]);
+            // Time stands still under the balance tutorial.
+            Assert.Equal(Number(screens[1], Distance), Number(screens[2], Distance));
+            int coins = Number(screens[1], Coins);
             Assert.DoesNotContain("Move Balance Tutorial", screens[3]);
-            Assert.Equal(coins + 3, Coins(screens[3]));
-            Assert.Equal(coins + 3, Coins(screens[4]));
-            Assert.Equal(coins + 3, Coins(screens[5]));
-            Assert.Contains("HUD/Distance", screens[5]);
+            Assert.Contains("plusText: +3", screens[3]);
+            // Past the edge the move ends: no more coins, though the ride goes on.
+            Assert.Equal(coins + 3, Number(screens[4], Coins));
+            Assert.Equal(coins + 3, Number(screens[5], Coins));
+            Assert.True(Number(screens[5], Distance) > Number(screens[4], Distance));
         }
 
         [Fact]
@@ -122,10 +129,12 @@ namespace Game.Tests
                 "click ChargingButton.BrakeButton_Release", "wait 0.3", "swipe up", "swipe up", "wait 1", "swipe down", "swipe down", "screen",
                 "wait 10", "screen", "wait 25", "screen");
 
-            int total = int.Parse(Regex.Match(screens[1], @"Passenger Distance/remainingText: (\d+) m").Groups[1].Value);
-            Assert.Contains("Passenger Distance/remainingText: " + (total - 70), screens[2]);
+            int riden = Number(screens[2], Distance) - Number(screens[1], Distance);
+            int total = Number(screens[1], Passenger);
+            Assert.InRange(total - Number(screens[2], Passenger), riden - 1, riden + 1);
+            // Dropped off: one coin each 10 m of the ride, on top of any coins picked up.
             Assert.DoesNotContain("Passenger Distance", screens[3]);
-            Assert.True(Coins(screens[3]) - Coins(screens[2]) >= total / 10);
+            Assert.True(Number(screens[3], Coins) - Number(screens[2], Coins) >= total / 10);
         }
     }
 }
