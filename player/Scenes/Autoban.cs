@@ -19,7 +19,7 @@ namespace Player
             {
                 lanes[i] = City.Lane(1.5f - i, 6f - i, 0.7f + i * 0.05f, true, i <= 2);
             }
-            H5Probe.Attach(root); City.Build(env, Environments.Autobaan, lanes, 4);
+            City.Build(env, Environments.Autobaan, lanes, 4);
 
             env.carPrefabs = new[]
             {
@@ -35,6 +35,7 @@ namespace Player
             {
                 City.Obstacle("Tyre", root.transform, 0.4f),
                 City.Obstacle("Road Works", root.transform),
+                City.Obstacle("Cone", root.transform, 0.3f),
             };
             env.obstaclesDistance = 30f;
 

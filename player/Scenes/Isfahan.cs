@@ -21,7 +21,7 @@ namespace Player
                 City.Lane(-2.5f, 1f, 0.95f, true),
                 City.Lane(-3.5f, 0f, 1f, false),
             };
-            H5Probe.Attach(root); City.Build(env, Environments.Isfahan, lanes, 2);
+            City.Build(env, Environments.Isfahan, lanes, 2);
 
             env.carPrefabs = new[]
             {
@@ -56,8 +56,8 @@ namespace Player
             env.hitchhikers = new[] { City.Hitchhiker("Hitchhiker", NPCType.BacheDehati, root.transform) };
             env.hitchhikerChance = 0.3f;
 
-            env.moveDistance = 200f;
-            env.moveChance = 0.3f;
+            env.moveDistance = 100f;
+            env.moveChance = 0.5f;
             env.coinsDistance = 15f;
         }
     }

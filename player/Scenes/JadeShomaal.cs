@@ -21,7 +21,7 @@ namespace Player
                 City.Lane(-1.5f, 1f, 0.95f, true),
                 City.Lane(-2.5f, 0f, 1f, false),
             };
-            H5Probe.Attach(root); City.Build(env, Environments.JadeShomaal, lanes, 2);
+            City.Build(env, Environments.JadeShomaal, lanes, 2);
 
             env.carPrefabs = new[]
             {
@@ -54,7 +54,7 @@ namespace Player
             env.moveChance = 0.3f;
             env.coinsDistance = 15f;
 
-            // The tunnel covers both shoulders; its mouth is a wall on the upper one.
+            // The tunnel over both shoulders, with its two walls at its mouth.
             env.tunnel = City.Item<Tunnel>("Tunnel", root.transform);
             Loader.Label("Tunnel", env.tunnel.transform);
             env.tunnel.loopPiecesTransforms = Pieces("Tunnel Piece", 6, env.tunnel.transform);

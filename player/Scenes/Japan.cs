@@ -21,7 +21,7 @@ namespace Player
                 City.Lane(-2.5f, 1f, 0.95f, true),
                 City.Lane(-3.5f, 0f, 1f, false),
             };
-            H5Probe.Attach(root); City.Build(env, Environments.Japan, lanes, 2);
+            City.Build(env, Environments.Japan, lanes, 2);
 
             env.carPrefabs = new[]
             {
@@ -36,6 +36,7 @@ namespace Player
             {
                 City.Obstacle("Vending Machine", root.transform),
                 City.Obstacle("Cone", root.transform, 0.3f),
+                City.Obstacle("Bicycle", root.transform),
             };
             env.obstaclesDistance = 20f;
 

@@ -21,7 +21,7 @@ namespace Player
                 City.Lane(-2.5f, 1f, 0.95f, true),
                 City.Lane(-3.5f, 0f, 1f, false),
             };
-            H5Probe.Attach(root); City.Build(env, Environments.Raamsar, lanes, 2);
+            City.Build(env, Environments.Raamsar, lanes, 2);
 
             env.carPrefabs = new[]
             {
@@ -36,6 +36,7 @@ namespace Player
             {
                 City.Obstacle("Fruit Stand", root.transform),
                 City.Obstacle("Barrier", root.transform),
+                City.Obstacle("Boat", root.transform, 1f),
             };
             env.obstaclesDistance = 20f;
 
@@ -49,8 +50,8 @@ namespace Player
             env.hitchhikers = new[] { City.Hitchhiker("Hitchhiker", NPCType.PiremardShomali, root.transform) };
             env.hitchhikerChance = 0.2f;
 
-            env.moveDistance = 100f;
-            env.moveChance = 0.5f;
+            env.moveDistance = 200f;
+            env.moveChance = 0.3f;
             env.coinsDistance = 15f;
         }
     }

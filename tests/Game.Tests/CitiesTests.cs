@@ -101,12 +101,12 @@ namespace Game.Tests
         public void Move_BalanceTutorialPausesFirst_PaysThreeCoinsASecond_FailsPastTheEdge()
         {
             using var run = new GameRun();
-            // Along the sidewalk, a brake to let a car by, up to the move place in lane 1.
-            string[] screens = Round(run, 3, CloseOffers, "swipe down", "swipe down", "wait 18", "click ChargingButton.BrakeButton_Hold", "wait 2",
-                "click ChargingButton.BrakeButton_Release", "wait 0.5", "swipe up", "swipe up", "swipe up", "wait 2", "screen", "wait 1", "screen",
-                "click MoveBalanceTutorial.Button_Click", "click HUD.HornButton_Click", "wait 1.1", "screen",
-                // Accelerate pushes the balance past its edge; then off to the sidewalk.
-                "click HUD.WheelieButton_Down", "wait 1", "click HUD.WheelieButton_Up", "screen", "swipe up", "wait 2", "screen");
+            // Isfahan's sidewalks are clear: along one, then up to the move place in lane 1.
+            string[] screens = Round(run, 5, CloseOffers, "swipe down", "swipe down", "wait 18.9", "swipe up", "swipe up", "swipe up", "wait 1", "screen",
+                "wait 1", "screen", "click MoveBalanceTutorial.Button_Click", "wait 1.1", "screen",
+                // Accelerate pushes the balance past its edge; the brake, the move over, slows the bike.
+                "click HUD.WheelieButton_Down", "wait 0.8", "click HUD.WheelieButton_Up", "click ChargingButton.BrakeButton_Hold", "wait 1", "screen",
+                "click ChargingButton.BrakeButton_Release", "swipe up", "wait 2", "screen");
 
             Assert.Contains("Move Balance Tutorial/Label: Keep your balance", screens[1]);
             // Time stands still under the balance tutorial.
@@ -124,17 +124,18 @@ namespace Game.Tests
         public void Hitchhiker_PickedUp_CountsDownTheMetres_DroppedOffForCoins()
         {
             using var run = new GameRun();
-            // Isfahan's sidewalk is clear; a brake lets a car by, then up to the hitchhiker in lane 2 and back.
+            // Along Isfahan's sidewalk; a brake lets a car by, then up to the hitchhiker in lane 2 and back.
             string[] screens = Round(run, 5, CloseOffers, "swipe down", "swipe down", "wait 16", "click ChargingButton.BrakeButton_Hold", "wait 1.2",
-                "click ChargingButton.BrakeButton_Release", "wait 0.3", "swipe up", "swipe up", "wait 1", "swipe down", "swipe down", "screen",
-                "wait 10", "screen", "wait 25", "screen");
+                "click ChargingButton.BrakeButton_Release", "wait 0.3", "swipe up", "swipe up", "wait 1", "screen", "swipe down", "swipe down",
+                "wait 10", "screen", "wait 23.5", "screen", "wait 3", "screen");
 
-            int riden = Number(screens[2], Distance) - Number(screens[1], Distance);
+            int ridden = Number(screens[2], Distance) - Number(screens[1], Distance);
             int total = Number(screens[1], Passenger);
-            Assert.InRange(total - Number(screens[2], Passenger), riden - 1, riden + 1);
-            // Dropped off: one coin each 10 m of the ride, on top of any coins picked up.
-            Assert.DoesNotContain("Passenger Distance", screens[3]);
-            Assert.True(Number(screens[3], Coins) - Number(screens[2], Coins) >= total / 10);
+            Assert.InRange(total - Number(screens[2], Passenger), ridden - 1, ridden + 1);
+            // Dropped off a few metres on: a coin each 10 m of the ride, and any coins picked up.
+            Assert.InRange(Number(screens[3], Passenger), 1, 30);
+            Assert.DoesNotContain("Passenger Distance", screens[4]);
+            Assert.InRange(Number(screens[4], Coins) - Number(screens[3], Coins), total / 10, total / 10 + 12);
         }
     }
 }
