@@ -29,7 +29,6 @@ namespace Player
             };
             env.carsNeeded = 6;
             env.carsDistance = 20f;
-            env.simelateousCars = 2;
 
             env.obstacles = new[]
             {
@@ -46,11 +45,6 @@ namespace Player
             };
             env.peopleDistance = 40f;
             env.hitchhikers = new[] { City.Hitchhiker("Hitchhiker", NPCType.MardDehati, root.transform) };
-            env.hitchhikerChance = 0.2f;
-
-            env.moveDistance = 200f;
-            env.moveChance = 0.3f;
-            env.coinsDistance = 15f;
 
             // The rail stands between the reverse lanes and the others.
             env.guardRail = JadeShomaal.Rail(root.transform);

@@ -15,7 +15,8 @@ namespace Player
         /// <summary>
         /// Fills what every normal environment holds: the lanes, a camera, the hero prefab, the
         /// background, wheel tracks, the move place, the road tablet and the projectile; the
-        /// cars, obstacles, people and hitchhikers start empty.
+        /// cars, obstacles, people and hitchhikers start empty. Sets the spawn settings most
+        /// cities share; a city sets its own after the call where they differ.
         /// </summary>
         public static void Build(NormalGameplayEnvironment env, Environments city, LaneSpecification[] lanes, int defaultLane)
         {
@@ -33,6 +34,15 @@ namespace Player
             env.obstacles = new Obstacle[0];
             env.people = new NPC[0];
             env.hitchhikers = new NPCHitchhiker[0];
+            env.carsNeeded = 4;
+            env.carsDistance = 25f;
+            env.simelateousCars = 2;
+            env.obstaclesDistance = 20f;
+            env.peopleDistance = 30f;
+            env.hitchhikerChance = 0.2f;
+            env.moveDistance = 200f;
+            env.moveChance = 0.3f;
+            env.coinsDistance = 15f;
 
             env.movePlace = Item<MovePlace>("Move Place", root);
             env.movePlace.leftX = -1f;
@@ -53,6 +63,19 @@ namespace Player
             env.projectile.rightX = 0.3f;
             env.projectile.speed = 2f;
             env.projectile.gameObject.SetActive(false);
+        }
+
+        /// <summary>The standard street: a sidewalk, three street lanes and a sidewalk, far to near.</summary>
+        public static LaneSpecification[] StreetLanes()
+        {
+            return new[]
+            {
+                Lane(0.5f, 4f, 0.8f, false),
+                Lane(-0.5f, 3f, 0.85f, true),
+                Lane(-1.5f, 2f, 0.9f, true),
+                Lane(-2.5f, 1f, 0.95f, true),
+                Lane(-3.5f, 0f, 1f, false),
+            };
         }
 
         /// <summary>A lane; 0 is the furthest from the viewer, each next one nearer and larger.</summary>

@@ -13,15 +13,7 @@ namespace Player
         {
             GameObject root = Player.Build.Go("Isfahan");
             NormalGameplayEnvironment env = Player.Build.Add<NormalGameplayEnvironment>(root);
-            LaneSpecification[] lanes =
-            {
-                City.Lane(0.5f, 4f, 0.8f, false),
-                City.Lane(-0.5f, 3f, 0.85f, true),
-                City.Lane(-1.5f, 2f, 0.9f, true),
-                City.Lane(-2.5f, 1f, 0.95f, true),
-                City.Lane(-3.5f, 0f, 1f, false),
-            };
-            City.Build(env, Environments.Isfahan, lanes, 2);
+            City.Build(env, Environments.Isfahan, City.StreetLanes(), 2);
 
             env.carPrefabs = new[]
             {
@@ -29,9 +21,6 @@ namespace Player
                 City.CarPrefab("Peugeot 206", CarType.Peugeot206, 3.5f),
                 City.CarPrefab("Van", CarType.Van, 2.5f, 1.8f),
             };
-            env.carsNeeded = 4;
-            env.carsDistance = 25f;
-            env.simelateousCars = 2;
 
             env.obstacles = new[]
             {
@@ -44,7 +33,6 @@ namespace Player
             {
                 obstacle.canShowInLanes = new[] { false, true, true, true, false };
             }
-            env.obstaclesDistance = 20f;
 
             env.people = new NPC[]
             {
@@ -52,13 +40,11 @@ namespace Player
                 City.PasserBy("Village Woman", NPCType.ZanDehati, root.transform),
                 City.PasserBy("Hen", NPCType.Morgh, root.transform),
             };
-            env.peopleDistance = 30f;
             env.hitchhikers = new[] { City.Hitchhiker("Hitchhiker", NPCType.BacheDehati, root.transform) };
             env.hitchhikerChance = 0.3f;
 
             env.moveDistance = 100f;
             env.moveChance = 0.5f;
-            env.coinsDistance = 15f;
         }
     }
 }

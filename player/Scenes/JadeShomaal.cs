@@ -48,11 +48,6 @@ namespace Player
             };
             env.peopleDistance = 35f;
             env.hitchhikers = new[] { City.Hitchhiker("Hitchhiker", NPCType.PiremardShomali, root.transform) };
-            env.hitchhikerChance = 0.2f;
-
-            env.moveDistance = 200f;
-            env.moveChance = 0.3f;
-            env.coinsDistance = 15f;
 
             // The tunnel over both shoulders, with its two walls at its mouth.
             env.tunnel = City.Item<Tunnel>("Tunnel", root.transform);

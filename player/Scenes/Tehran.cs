@@ -13,15 +13,7 @@ namespace Player
         {
             GameObject root = Player.Build.Go("Tehran");
             TehranEnvironment env = Player.Build.Add<TehranEnvironment>(root);
-            LaneSpecification[] lanes =
-            {
-                City.Lane(0.5f, 4f, 0.8f, false),
-                City.Lane(-0.5f, 3f, 0.85f, true),
-                City.Lane(-1.5f, 2f, 0.9f, true),
-                City.Lane(-2.5f, 1f, 0.95f, true),
-                City.Lane(-3.5f, 0f, 1f, false),
-            };
-            City.Build(env, Environments.Tehran, lanes, 2);
+            City.Build(env, Environments.Tehran, City.StreetLanes(), 2);
 
             env.carPrefabs = new[]
             {
@@ -29,9 +21,6 @@ namespace Player
                 City.CarPrefab("Pride", CarType.Pride, 3.5f),
                 City.CarPrefab("Minibus", CarType.Minibus, 2.5f, 2f),
             };
-            env.carsNeeded = 4;
-            env.carsDistance = 25f;
-            env.simelateousCars = 2;
 
             env.obstacles = new[]
             {
@@ -39,7 +28,6 @@ namespace Player
                 City.Obstacle("Trash Can", root.transform, 0.3f),
                 City.Obstacle("Pothole", root.transform),
             };
-            env.obstaclesDistance = 20f;
 
             env.people = new NPC[]
             {
@@ -48,13 +36,8 @@ namespace Player
                 City.Thrower("Tough Guy", NPCType.JahelTehrani, root.transform),
                 City.Dog("Dog", root.transform),
             };
-            env.peopleDistance = 30f;
             env.hitchhikers = new[] { City.Hitchhiker("Hitchhiker", NPCType.PiremardTehrani, root.transform) };
             env.hitchhikerChance = 0.1f;
-
-            env.moveDistance = 200f;
-            env.moveChance = 0.3f;
-            env.coinsDistance = 15f;
         }
     }
 }

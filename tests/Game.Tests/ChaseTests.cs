@@ -1,4 +1,5 @@
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -10,9 +11,9 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             // Part 2 changes the gameplay to the chase: the runner after the thief on the player's bike.
-            string output = StoryTests.At(run, 2, 0, StoryTests.Story, "wait 3", "screen", StoryTests.Go, "swipe up", "click HUD.WheelieButton_Down", "click HUD.HornButton_Click",
+            string output = StoryTests.At(run, 2, 0, Story, "wait 3", "screen", Go, "swipe up", "click HUD.WheelieButton_Down", "click HUD.HornButton_Click",
                 "wait 2", "screen", "wait 6", "screen", "click GameOverMenu.RestartButton_Click", "wait 3", "screen");
-            string[] screens = StoryTests.Screens(output);
+            string[] screens = Screens(output);
 
             Assert.Contains("Runner/Lane Manager/Body/kamar/White shirt Weist: White shirt", screens[1]);
             Assert.Contains("Thief/Lane Manager/Bike 1(Clone)/Plate: Bike 1", screens[1]);

@@ -1,55 +1,25 @@
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     /// <summary>Job 5 in the other cities, with their own rules; job 8, the stunt move; job 9, the hitchhiker.</summary>
     public class CitiesTests
     {
-        const string CloseOffers = "click StartOffersWindow.CloseButton_Click";
-
-        /// <summary>
-        /// The commands that start a round in a city from the main menu (1 Jade Shomaal ... 6 Japan)
-        /// and close the story's items-needed window, leaving the start offers open.
-        /// </summary>
-        static string[] Start(int city) => new[] { "click MainMenuController.StartButton_Click " + city, "wait 3", "click StoryItemsNeededWindow.CloseButton_Click", "wait 1" };
-
-        /// <summary>
-        /// A subscribed start that registers Sara, takes the daily reward (1300 coins), moves the
-        /// story past the tutorial with the main menu's cheat, starts a round in the city, then the
-        /// commands; its screens.
-        /// </summary>
-        static string[] Round(GameRun run, int city, params string[] then)
-        {
-            var commands = new List<string> { "type RegisterNameWindow.nameField Sara", "click RegisterNameWindow.OKButton_Click",
-                "click SelectModeSceneController.NormalVersionButton_Click", "wait 3", "click MessageBox.OKButton_Click" };
-            for (int i = 0; i < 5; i++)
-            {
-                commands.Add("click MainMenuController.Cheat_Click 2");
-            }
-            commands.AddRange(new[] { "click MessageBox.YesButton_Click", "click MessageBox.OKButton_Click" });
-            commands.AddRange(Start(city));
-            commands.AddRange(then);
-            run.RecordPurchase();
-            return run.Start(commands.ToArray()).Split("== screen ==");
-        }
-
         const string Coins = @"coinsText: ([\d,]+)", Distance = @"HUD/Distance: ([\d,]+) m", Passenger = @"Passenger Distance/remainingText: ([\d,]+) m";
-
-        static int Number(string screen, string pattern) => int.Parse(Regex.Match(screen, pattern).Groups[1].Value.Replace(",", ""));
 
         [Fact]
         public void EachCity_RoundMeetsItsCarsAndObstacles_ACrashEndsIt()
         {
             using var run = new GameRun();
             // Four looks at the road 3 s apart, then the game over.
-            string[] ride = { CloseOffers, "wait 3", "screen", "wait 3", "screen", "wait 3", "screen", "wait 3", "screen", "wait 30", "screen",
+            string[] ride = { Offers, "wait 3", "screen", "wait 3", "screen", "wait 3", "screen", "wait 3", "screen", "wait 30", "screen",
                 "click GameOverMenu.MainMenuButton_Click", "wait 3" };
             var commands = new List<string>(ride);
             foreach (int city in new[] { 3, 4, 5, 6 })
             {
-                commands.AddRange(Start(city));
+                commands.AddRange(StartIn(city));
                 commands.AddRange(ride);
             }
             string[] screens = Round(run, 1, commands.ToArray());
@@ -90,7 +60,7 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             // From lane 4 to 3 on the hero's side, then across the rail into the reverse lane 2.
-            string[] screens = Round(run, 4, CloseOffers, "swipe up", "wait 3", "screen", "swipe up", "wait 4", "screen");
+            string[] screens = Round(run, 4, Offers, "swipe up", "wait 3", "screen", "swipe up", "wait 4", "screen");
 
             Assert.Contains("Autoban/Guard Rail/Label: Guard Rail", screens[1]);
             Assert.Contains("HUD/Distance: 7 m", screens[1]);
@@ -102,7 +72,7 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             // Isfahan's sidewalks are clear: along one, then up to the move place in lane 1.
-            string[] screens = Round(run, 5, CloseOffers, "swipe down", "swipe down", "wait 18.9", "swipe up", "swipe up", "swipe up", "wait 1", "screen",
+            string[] screens = Round(run, 5, Offers, "swipe down", "swipe down", "wait 18.9", "swipe up", "swipe up", "swipe up", "wait 1", "screen",
                 "wait 1", "screen", "click MoveBalanceTutorial.Button_Click", "wait 1.1", "screen",
                 // Accelerate pushes the balance past its edge; the brake, the move over, slows the bike.
                 "click HUD.WheelieButton_Down", "wait 0.8", "click HUD.WheelieButton_Up", "click ChargingButton.BrakeButton_Hold", "wait 1", "screen",
@@ -125,7 +95,7 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             // Along Isfahan's sidewalk; a brake lets a car by, then up to the hitchhiker in lane 2 and back.
-            string[] screens = Round(run, 5, CloseOffers, "swipe down", "swipe down", "wait 16", "click ChargingButton.BrakeButton_Hold", "wait 1.2",
+            string[] screens = Round(run, 5, Offers, "swipe down", "swipe down", "wait 16", "click ChargingButton.BrakeButton_Hold", "wait 1.2",
                 "click ChargingButton.BrakeButton_Release", "wait 0.3", "swipe up", "swipe up", "wait 1", "screen", "swipe down", "swipe down",
                 "wait 10", "screen", "wait 23.5", "screen", "wait 3", "screen");
 

@@ -1,23 +1,14 @@
-using System.Collections.Generic;
 using System.IO;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     /// <summary>Job 15: the coins board and window, coin packs through the billing stand-in, free coins, chance eggs.</summary>
     public class CoinsTests
     {
-        const string Ok = "click MessageBox.OKButton_Click";
-
         /// <summary>A subscribed start that registers Ali (1,300 coins of daily reward) and opens the coins window from the board, then the commands; the screens.</summary>
-        static string[] Run(GameRun run, params string[] then)
-        {
-            run.RecordPurchase();
-            var commands = new List<string> { "type RegisterNameWindow.nameField Ali", "click RegisterNameWindow.OKButton_Click",
-                "click SelectModeSceneController.NormalVersionButton_Click", "wait 3", Ok, "wait 2", "click CoinsBoard.PlusButton_Click" };
-            commands.AddRange(then);
-            return run.Start(commands.ToArray()).Split("== screen ==");
-        }
+        static string[] Run(GameRun run, params string[] then) => Screens(run.StartSubscribed(MainMenu("Ali", Join(new[] { "wait 2", "click CoinsBoard.PlusButton_Click" }, then))));
 
         [Fact]
         public void UnpaidPack_CreditsNothing()

@@ -58,6 +58,13 @@ namespace Game.Tests
             return output.ToString();
         }
 
+        /// <summary>Records the daily subscription, then starts the game with the commands.</summary>
+        public string StartSubscribed(params string[] commands)
+        {
+            RecordPurchase();
+            return Start(commands);
+        }
+
         static object Call(AssemblyLoadContext context, string assembly, string type, string method, params object[] args)
         {
             Assembly a = context.LoadFromAssemblyName(new AssemblyName(assembly));

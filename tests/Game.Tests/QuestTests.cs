@@ -1,8 +1,8 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -13,37 +13,22 @@ namespace Game.Tests
     public class QuestTests
     {
         const string Horn = "click HUD.HornButton_Click";
-        const string Pause = "click HUD.PauseButton_Click";
-        const string Offers = "click StartOffersWindow.CloseButton_Click";
 
         /// <summary>
         /// A subscribed start that registers Sara, moves the story past the tutorial with the main
         /// menu's cheat, starts a round in Tehran past the items-needed window and the start
         /// offers, then the commands; its screens.
         /// </summary>
-        static string[] Round(GameRun run, params string[] then)
-        {
-            var commands = new List<string> { "type RegisterNameWindow.nameField Sara", "click RegisterNameWindow.OKButton_Click",
-                "click SelectModeSceneController.NormalVersionButton_Click", "wait 3", "click MessageBox.OKButton_Click" };
-            for (int i = 0; i < 5; i++)
-            {
-                commands.Add("click MainMenuController.Cheat_Click 2");
-            }
-            commands.AddRange(new[] { "click MessageBox.YesButton_Click", "click MessageBox.OKButton_Click", "click MainMenuController.StartButton_Click 2",
-                "wait 3", "click StoryItemsNeededWindow.CloseButton_Click", "wait 1", Offers, "wait 1" });
-            commands.AddRange(then);
-            run.RecordPurchase();
-            return run.Start(commands.ToArray()).Split("== screen ==");
-        }
+        static string[] Round(GameRun run, params string[] then) => Play.Round(run, 2, Join(new[] { Offers, "wait 1" }, then));
 
         [Fact]
         public void FinishedQuest_ShowsTheNotifier_PanelAddsItsXpAndLevel_NewQuestInTheNextRound()
         {
             using var run = new GameRun();
-            string[] screens = Round(run, Enumerable.Repeat(Horn, 10).Concat(new[] { "wait 0.5", "screen", "wait 3", "screen", "click HUD.CrashButton_Click",
+            string[] screens = Round(run, Enumerable.Repeat(Horn, 10).Concat(new[] { "wait 0.5", "screen", "wait 3", "screen", Crash,
                 "wait 6", "screen",
                 "click NewNicknameWindow.CloseButton_Click", "wait 5", "screen", "click QuestsDonePanel.SkipNextButton_Click", "wait 1", "screen",
-                "click GameOverMenu.RestartButton_Click", "wait 3", "click StoryItemsNeededWindow.CloseButton_Click", "wait 1", Offers, "wait 1", Pause, "screen" }).ToArray());
+                "click GameOverMenu.RestartButton_Click", "wait 3", ItemsNeeded, "wait 1", Offers, "wait 1", Pause, "screen" }).ToArray());
 
             Assert.Contains("Quest Done Notifier/descText: Horn 8 times", screens[1]);
             // Done at 8, it counts no more: no second notice, one quest in the round.
@@ -70,19 +55,16 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             string[] screens = Round(run, Enumerable.Repeat(Horn, 7).Prepend("wait 3").Concat(new[] { Pause, "screen", "click PauseWindow.ResumeButton_Click",
-                "click HUD.CrashButton_Click", "wait 6", "click GameOverMenu.MainMenuButton_Click", "wait 3",
-                "click UserInfoBox.ChangeUser_Click", "click UsersListWindow.NewUser_Click", "type RegisterNameWindow.nameField Ali",
-                "click RegisterNameWindow.OKButton_Click", "wait 1" }).ToArray());
+                Crash, "wait 6", "click GameOverMenu.MainMenuButton_Click", "wait 3",
+                "click UserInfoBox.ChangeUser_Click", "click UsersListWindow.NewUser_Click", Name("Ali"), Register, "wait 1" }).ToArray());
             // Horns count for the horn quest, metres for the ride, neither for the near misses.
             Assert.Contains("Pause Window/Quest 2/toGoText: (1 to go)", screens[1]);
             Assert.DoesNotContain("Pause Window/Quest 3/toGoText", screens[1]);
             int distanceLeft = int.Parse(Regex.Match(screens[1], @"Quest 1/toGoText: \((\d+) m to go\)").Groups[1].Value);
 
             // A restart with Ali, then back to Sara (the first in the list).
-            screens = run.Start("click SelectModeSceneController.NormalVersionButton_Click", "wait 3", "click UserInfoBox.ChangeUser_Click",
-                "click UserButton.Button_Click", "wait 3", "click SelectModeSceneController.NormalVersionButton_Click", "wait 3",
-                "click MainMenuController.StartButton_Click 2", "wait 3", "click StoryItemsNeededWindow.CloseButton_Click", "wait 1", Offers, "wait 1",
-                Pause, "screen").Split("== screen ==");
+            screens = Screens(run.Start(Join(new[] { Normal, "wait 3", "click UserInfoBox.ChangeUser_Click", "click UserButton.Button_Click", "wait 3", Normal, "wait 3" },
+                StartIn(2), new[] { Offers, "wait 1", Pause, "screen" })));
             Assert.Contains("Pause Window/Quest 2/toGoText: (1 to go)", screens[1]);
             // The one-game ride starts again from nothing.
             Match oneGame = Regex.Match(screens[1], @"Quest 1/toGoText: \((\d+) m to go\)");

@@ -1,39 +1,20 @@
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     /// <summary>Jobs 5 and 6: a round in Tehran from the main menu to its game over, and the pause window.</summary>
     public class RoundTests
     {
-        /// <summary>
-        /// A subscribed start that registers Sara, takes the daily reward (1300 coins), moves the
-        /// story past the tutorial with the main menu's cheat (back to section 2), starts a round in
-        /// Tehran and closes the story's items-needed window, then the commands; its screens.
-        /// </summary>
-        static string[] Round(GameRun run, params string[] then)
-        {
-            var commands = new List<string> { "type RegisterNameWindow.nameField Sara", "click RegisterNameWindow.OKButton_Click",
-                "click SelectModeSceneController.NormalVersionButton_Click", "wait 3", "click MessageBox.OKButton_Click" };
-            for (int i = 0; i < 5; i++)
-            {
-                commands.Add("click MainMenuController.Cheat_Click 2");
-            }
-            commands.AddRange(new[] { "click MessageBox.YesButton_Click", "click MessageBox.OKButton_Click", "click MainMenuController.StartButton_Click 2",
-                "wait 3", "click StoryItemsNeededWindow.CloseButton_Click", "wait 1" });
-            commands.AddRange(then);
-            run.RecordPurchase();
-            return run.Start(commands.ToArray()).Split("== screen ==");
-        }
-
-        static int Number(string screen, string pattern) => int.Parse(Regex.Match(screen, pattern).Groups[1].Value.Replace(",", ""));
+        /// <summary>A round in Tehran past the tutorial, the daily reward (1300 coins) taken, then the commands; its screens.</summary>
+        static string[] Round(GameRun run, params string[] then) => Play.Round(run, 2, then);
 
         [Fact]
         public void Round_DistanceCounts_CrashShowsTheGameOverFigures_RestartStartsAnew()
         {
             using var run = new GameRun();
-            string[] screens = Round(run, "screen", "click StartOffersWindow.CloseButton_Click", "wait 3", "screen", "wait 1", "screen",
+            string[] screens = Round(run, "screen", Offers, "wait 3", "screen", "wait 1", "screen",
                 "click HUD.WheelieButton_Down", "wait 1", "click HUD.WheelieButton_Up", "click ChargingButton.BrakeButton_Hold", "wait 1",
                 "click ChargingButton.BrakeButton_Release", "wait 40", "screen", "click GameOverMenu.RestartButton_Click", "wait 4", "screen");
 
@@ -54,8 +35,8 @@ namespace Game.Tests
         public void Pause_StopsTime_ResumeGoesOn_StoreLeavesTheRound()
         {
             using var run = new GameRun();
-            string[] screens = Round(run, "click StartOffersWindow.CloseButton_Click", "wait 4", "click HUD.PauseButton_Click", "screen", "wait 2",
-                "screen", "click PauseWindow.ResumeButton_Click", "wait 1", "screen", "click HUD.PauseButton_Click", "click PauseWindow.StoreButton_Click",
+            string[] screens = Round(run, Offers, "wait 4", Pause, "screen", "wait 2",
+                "screen", "click PauseWindow.ResumeButton_Click", "wait 1", "screen", Pause, "click PauseWindow.StoreButton_Click",
                 "wait 3", "screen");
 
             Assert.Contains("Pause Window/Story/storyQuestText: Dress up for the wedding.", screens[1]);
@@ -89,7 +70,7 @@ namespace Game.Tests
             Assert.True(coins > 0);
             Assert.Equal(1200 + coins, Number(screens[3], @"coinsText: ([\d,]+)"));
 
-            screens = run.Start("click SelectModeSceneController.NormalVersionButton_Click", "wait 3", "screen").Split("== screen ==");
+            screens = Screens(run.Start(Normal, "wait 3", "screen"));
             Assert.Equal(1200 + coins, Number(screens[1], @"coinsText: ([\d,]+)"));
         }
     }

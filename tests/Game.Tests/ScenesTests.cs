@@ -1,6 +1,6 @@
-using System.Collections.Generic;
 using System.IO;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -8,14 +8,7 @@ namespace Game.Tests
     public class ScenesTests
     {
         /// <summary>A subscribed start that registers Ali and reaches the main menu, then the commands; the screens.</summary>
-        static string[] Run(GameRun run, params string[] then)
-        {
-            run.RecordPurchase();
-            var commands = new List<string> { "type RegisterNameWindow.nameField Ali", "click RegisterNameWindow.OKButton_Click",
-                "click SelectModeSceneController.NormalVersionButton_Click", "wait 3", "click MessageBox.OKButton_Click", "wait 2" };
-            commands.AddRange(then);
-            return run.Start(commands.ToArray()).Split("== screen ==");
-        }
+        static string[] Run(GameRun run, params string[] then) => Screens(run.StartSubscribed(MainMenu("Ali", Join(new[] { "wait 2" }, then))));
 
         [Fact]
         public void Credits_ExitGoesToTheMainMenu()

@@ -1,26 +1,14 @@
-using System.Collections.Generic;
 using System.IO;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     /// <summary>Jobs 1-4: the subscription gate, players, mode select and main menu, settings.</summary>
     public class StartTests
     {
-        const string Register = "click RegisterNameWindow.OKButton_Click";
-        const string Normal = "click SelectModeSceneController.NormalVersionButton_Click";
-        const string Ok = "click MessageBox.OKButton_Click";
-
         /// <summary>A subscribed start that registers Ali and takes the daily reward in the main menu, then the commands.</summary>
-        static string StartAsAli(GameRun run, params string[] then)
-        {
-            var commands = new List<string> { "type RegisterNameWindow.nameField Ali", Register, Normal, "wait 3", "screen", Ok, "wait 2", "screen" };
-            commands.AddRange(then);
-            run.RecordPurchase();
-            return run.Start(commands.ToArray());
-        }
-
-        static string[] Screens(string output) => output.Split("== screen ==");
+        static string StartAsAli(GameRun run, params string[] then) => run.StartSubscribed(Join(new[] { Name("Ali"), Register, Normal, "wait 3", "screen", Ok, "wait 2", "screen" }, then));
 
         [Fact]
         public void Unpaid_StaysAtTheIntro()
@@ -62,8 +50,7 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             string[] screens = Screens(StartAsAli(run, "click UserInfoBox.ChangeUser_Click", "click UsersListWindow.NewUser_Click", Register, "screen",
-                "type RegisterNameWindow.nameField Al", Register, "screen", "type RegisterNameWindow.nameField Abcdefghijklmnop", Register, "screen",
-                "type RegisterNameWindow.nameField Ali", Register, "screen"));
+                Name("Al"), Register, "screen", Name("Abcdefghijklmnop"), Register, "screen", Name("Ali"), Register, "screen"));
 
             Assert.Contains("errorText: The name cannot be empty.", screens[3]);
             Assert.Contains("errorText: The name must be at least 3 letters.", screens[4]);
@@ -72,7 +59,7 @@ namespace Game.Tests
 
             // After a restart the texts still know the loaded player.
             screens = Screens(run.Start(Normal, "wait 3", "click UserInfoBox.ChangeUser_Click", "click UsersListWindow.NewUser_Click",
-                "type RegisterNameWindow.nameField Ali", Register, "screen"));
+                Name("Ali"), Register, "screen"));
             Assert.Contains("messageText: This name is taken, brother.", screens[1]);
         }
 
@@ -81,7 +68,7 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             string[] screens = Screens(StartAsAli(run, "click UserInfoBox.ChangeUser_Click", "click UsersListWindow.NewUser_Click",
-                "type RegisterNameWindow.nameField Sara", "click RegisterNameWindow.GenderButton_Click false", Register, "wait 1",
+                Name("Sara"), "click RegisterNameWindow.GenderButton_Click false", Register, "wait 1",
                 "click UserInfoBox.ChangeUser_Click", "screen", "click UserButton.Button_Click", "wait 3", Normal, "wait 3", "screen"));
 
             Assert.Contains("coinsText: 0", screens[3]);
@@ -107,8 +94,7 @@ namespace Game.Tests
         public void Japan_RefusedBeforeTheStoryEnds()
         {
             using var run = new GameRun();
-            run.RecordPurchase();
-            string[] screens = Screens(run.Start("type RegisterNameWindow.nameField Ali", Register,
+            string[] screens = Screens(run.StartSubscribed(Name("Ali"), Register,
                 "click SelectModeSceneController.JapanVersionButton_Click", "screen", Ok, "wait 3", "screen"));
 
             Assert.Contains("messageText: Japan opens once the story has ended.", screens[1]);

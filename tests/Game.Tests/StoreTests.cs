@@ -1,13 +1,11 @@
-using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     /// <summary>Jobs 13 and 14: the store (buy, select, wear, bike colours) and instalments.</summary>
     public class StoreTests
     {
-        const string Normal = "click SelectModeSceneController.NormalVersionButton_Click";
         const string Store = "click MainMenuController.StoreButton_Click";
         const string Close = "click StoreController.CloseButton_Click";
 
@@ -15,33 +13,14 @@ namespace Game.Tests
 
         static string Slot(int n, string method = "Button_Clicked") => "click StoreSlot#" + n + "." + method;
 
-        static readonly string[] Round = { "click MainMenuController.StartButton_Click 2", "wait 3" };
-        static readonly string[] Crash = { "click HUD.CrashButton_Click", "wait 5" };
+        static readonly string[] ToRound = { "click MainMenuController.StartButton_Click 2", "wait 3" };
+        static readonly string[] Crashed = { Crash, "wait 5" };
         static readonly string[] OnInstalments = { Slot(1, "MorgageButton_Clicked"), "click MorgageWindow.OKButton_Click", Slot(1), Close, "wait 2" };
 
-        static string[] Screens(string output) => output.Split("== screen ==");
-
-        static int Coins(string screen) => int.Parse(Regex.Match(screen, @"coinsText: ([\d,]+)").Groups[1].Value.Replace(",", ""));
-
-        static string[] Join(params string[][] parts)
-        {
-            var all = new List<string>();
-            foreach (string[] part in parts)
-            {
-                all.AddRange(part);
-            }
-            return all.ToArray();
-        }
+        static int Coins(string screen) => Number(screen, @"coinsText: ([\d,]+)");
 
         /// <summary>A subscribed start that registers Ali (1,300 coins, the daily reward) and opens a store category, then the commands.</summary>
-        static string[] InStore(GameRun run, int category, params string[] then)
-        {
-            var commands = new List<string> { "type RegisterNameWindow.nameField Ali", "click RegisterNameWindow.OKButton_Click", Normal, "wait 3",
-                "click MessageBox.OKButton_Click", Store, "wait 2", Category(category), "wait 2" };
-            commands.AddRange(then);
-            run.RecordPurchase();
-            return Screens(run.Start(commands.ToArray()));
-        }
+        static string[] InStore(GameRun run, int category, params string[] then) => Screens(run.StartSubscribed(MainMenu("Ali", Join(new[] { Store, "wait 2", Category(category), "wait 2" }, then))));
 
         [Fact]
         public void BuyAndSelectAShirt_WornOnTheHeroOfTheNextRound()
@@ -132,8 +111,8 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             // Bike 2 on the six instalments offered; each round's game over asks for one.
-            string[] screens = InStore(run, 5, Join(OnInstalments, Round, Crash, new[] { "screen", "click PayMorgageWindow.PayButton_Click", "wait 1", "screen",
-                "click GameOverMenu.RestartButton_Click", "wait 3" }, Crash, new[] { "screen", "click PayMorgageWindow.PayAllButton_Click", "wait 1", "screen" }));
+            string[] screens = InStore(run, 5, Join(OnInstalments, ToRound, Crashed, new[] { "screen", "click PayMorgageWindow.PayButton_Click", "wait 1", "screen",
+                "click GameOverMenu.RestartButton_Click", "wait 3" }, Crashed, new[] { "screen", "click PayMorgageWindow.PayAllButton_Click", "wait 1", "screen" }));
 
             Assert.Contains("Bike 2(Clone)/Plate: Bike 2", screens[1]);
             Assert.Contains("Pay Instalment/descText: 6 payments of 147 coins left, 882 coins in all", screens[1]);
@@ -150,8 +129,8 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             // The first instalment is left unpaid: overdue after the second round, the bike is gone at the third's start.
-            string[] screens = InStore(run, 5, Join(OnInstalments, Round, Crash, new[] { "click PayMorgageWindow.CloseButton_Click", "click GameOverMenu.RestartButton_Click",
-                "wait 3" }, Crash, new[] { "screen", "click GameOverMenu.RestartButton_Click", "wait 3", "screen", "click HUD.PauseButton_Click",
+            string[] screens = InStore(run, 5, Join(OnInstalments, ToRound, Crashed, new[] { "click PayMorgageWindow.CloseButton_Click", "click GameOverMenu.RestartButton_Click",
+                "wait 3" }, Crashed, new[] { "screen", "click GameOverMenu.RestartButton_Click", "wait 3", "screen", Pause,
                 "click PauseWindow.StoreButton_Click", "wait 3", Category(5), "wait 2", Slot(1), "wait 1", "screen", "click CurrentMorgageItemWindow.PayButton_Click",
                 Category(5), Slot(1), "wait 1", "screen" }));
 

@@ -1,31 +1,18 @@
-using System.Collections.Generic;
 using System.Linq;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     /// <summary>Job 10: the story's parts, triggers and actions, its progress per player, the ending.</summary>
     public class StoryTests
     {
-        internal const string Story = "click MainMenuController.StartStory_Click";
-        internal const string Go = "click StartOffersWindow.LetsGoButton_Click";
-        internal const string Crash = "click HUD.CrashButton_Click";
         const string Next = "click DialogSceneController.Next";
-        const string Normal = "click SelectModeSceneController.NormalVersionButton_Click";
         static readonly string[] Position = { "click MainMenuController.Cheat_Click 1", "click MainMenuController.Cheat_Click 1", "click MainMenuController.Cheat_Click 1", "screen" };
 
         /// <summary>A subscribed Ali in the main menu with the story set at part and percent in the Info scene, then the commands.</summary>
-        internal static string At(GameRun run, int part, int percent, params string[] then)
-        {
-            var commands = new List<string> { "type RegisterNameWindow.nameField Ali", "click RegisterNameWindow.OKButton_Click", Normal, "wait 3",
-                "click MessageBox.OKButton_Click", "click MainMenuController.InfoButton_Click", "wait 2", "click Slider#0.set_value " + part,
-                "click Slider#1.set_value " + percent, "click InfoScene.ExitButton_Click", "wait 2" };
-            commands.AddRange(then);
-            run.RecordPurchase();
-            return run.Start(commands.ToArray());
-        }
-
-        internal static string[] Screens(string output) => output.Split("== screen ==");
+        internal static string At(GameRun run, int part, int percent, params string[] then) => run.StartSubscribed(MainMenu("Ali", Join(new[] { "click MainMenuController.InfoButton_Click",
+            "wait 2", "click Slider#0.set_value " + part, "click Slider#1.set_value " + percent, "click InfoScene.ExitButton_Click", "wait 2" }, then)));
 
         static string[] ToMenu(params string[] before) => before.Concat(new[] { "click GameOverMenu.MainMenuButton_Click", "wait 3" }).Concat(Position).ToArray();
 
@@ -41,7 +28,7 @@ namespace Game.Tests
             Assert.Contains("Game Over/Distance", screens[2]);
             Assert.Contains("messageText: Story position: 1/0", screens[3]);
 
-            screens = Screens(run.Start(new[] { Normal, "wait 3" }.Concat(Position).Concat(new[] { "click MessageBox.OKButton_Click", Story, "wait 3", Go, "wait 2", "screen" }).ToArray()));
+            screens = Screens(run.Start(new[] { Normal, "wait 3" }.Concat(Position).Concat(new[] { Ok, Story, "wait 3", Go, "wait 2", "screen" }).ToArray()));
             Assert.Contains("messageText: Story position: 1/0", screens[1]);
             Assert.Contains("Story Panel/text: Your old friend Reza needs a ride.", screens[2]);
         }
@@ -98,7 +85,7 @@ namespace Game.Tests
             using var run = new GameRun();
             // The probe clicks answer "no active ..." when that city is not the one loaded.
             string output = At(run, 8, 40, new[] { Story, "wait 3", "click TehranEnvironment.IsInSideWalk 0", Go, "wait 10", "screen",
-                "click JadeShomalEnvironment.IsInSideWalk 0", "click HUD.PauseButton_Click", "click PauseWindow.MainMenuButton_Click", "wait 3" }.Concat(Position).ToArray());
+                "click JadeShomalEnvironment.IsInSideWalk 0", Pause, "click PauseWindow.MainMenuButton_Click", "wait 3" }.Concat(Position).ToArray());
             string[] screens = Screens(output);
 
             Assert.DoesNotContain("no active TehranEnvironment", output);
@@ -112,12 +99,9 @@ namespace Game.Tests
         public void HaveItem_NeedsTheItemsOwned_AndWornWhereAsked()
         {
             using var run = new GameRun();
-            const string Round = "click StoryItemsNeededWindow.CloseButton_Click";
             // The main menu's cheat goes back to part 7: the clothes for the wedding.
-            string[] screens = Screens(At(run, 0, 0, "click MainMenuController.Cheat_Click 2", "click MainMenuController.Cheat_Click 2", "click MainMenuController.Cheat_Click 2",
-                "click MainMenuController.Cheat_Click 2", "click MainMenuController.Cheat_Click 2", "click MessageBox.YesButton_Click", "click MessageBox.OKButton_Click",
-                Story, "wait 3", "screen", "click BriefItemSlot#1.Button_Clicked", "wait 3", "click StoreSlot#1.Button_Clicked", "click StoreController.CategoryButton_Click 2",
-                "wait 2", "click StoreSlot#1.Button_Clicked", "click StoreController.CloseButton_Click", "wait 3", Story, "wait 3", "screen"));
+            string[] screens = Screens(At(run, 0, 0, Join(PastTutorial, new[] { Story, "wait 3", "screen", "click BriefItemSlot#1.Button_Clicked", "wait 3", "click StoreSlot#1.Button_Clicked", "click StoreController.CategoryButton_Click 2",
+                "wait 2", "click StoreSlot#1.Button_Clicked", "click StoreController.CloseButton_Click", "wait 3", Story, "wait 3", "screen" })));
 
             Assert.Contains("Items Needed/descText: Buy these first:", screens[1]);
             Assert.Contains("Items Needed/Item 1/titleText: Red shirt", screens[1]);
@@ -127,8 +111,8 @@ namespace Game.Tests
             Assert.Contains("Items Needed/Item 1/titleText: Red shirt", screens[2]);
             Assert.DoesNotContain("Items Needed/Item 2", screens[2]);
 
-            screens = Screens(run.Start(ToMenu(Normal, "wait 3", Story, "wait 3", Round, Go, "wait 4", Crash, "wait 4")
-                .Concat(new[] { "click MessageBox.OKButton_Click", "click MainMenuController.StoreButton_Click", "wait 2", "click StoreController.CategoryButton_Click 2",
+            screens = Screens(run.Start(ToMenu(Normal, "wait 3", Story, "wait 3", ItemsNeeded, Go, "wait 4", Crash, "wait 4")
+                .Concat(new[] { Ok, "click MainMenuController.StoreButton_Click", "wait 2", "click StoreController.CategoryButton_Click 2",
                     "wait 2", "click StoreSlot#1.Button_Clicked", "click StoreController.CloseButton_Click", "wait 3", Story, "wait 3", "screen", Go, "wait 4", Crash, "wait 4" })
                 .Concat(ToMenu()).ToArray()));
             Assert.Contains("messageText: Story position: 7/0", screens[1]);
@@ -140,7 +124,7 @@ namespace Game.Tests
         public void ToGoText_FormatsByPartType()
         {
             using var run = new GameRun();
-            string[] rounds = { "click HUD.PauseButton_Click", "click PauseWindow.MainMenuButton_Click", "wait 3", "click MainMenuController.InfoButton_Click", "wait 2",
+            string[] rounds = { Pause, "click PauseWindow.MainMenuButton_Click", "wait 3", "click MainMenuController.InfoButton_Click", "wait 2",
                 "click Slider#0.set_value 3", "click InfoScene.ExitButton_Click", "wait 2", Story, "wait 3", Go, "wait 1", "screen" };
             string[] screens = Screens(At(run, 5, 0, new[] { Story, "wait 3", Go, "wait 1", "screen" }.Concat(rounds).ToArray()));
 
@@ -153,7 +137,7 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             // Part 3's start dialogue lasts two lines of two seconds; once heard, the next round has none.
-            string output = At(run, 3, 0, Story, "wait 3", Go, "wait 10", "click HUD.PauseButton_Click", "click PauseWindow.RestartButton_Click", "wait 3", Go, "wait 10");
+            string output = At(run, 3, 0, Story, "wait 3", Go, "wait 10", Pause, "click PauseWindow.RestartButton_Click", "wait 3", Go, "wait 10");
 
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "Bike Back\\(Clone\\) ended"));
         }

@@ -1,4 +1,5 @@
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -6,22 +7,19 @@ namespace Game.Tests
     public class TutorialTests
     {
         const string Tap = "click Tutorial.OverlayButon_Click";
-        const string Story = "click MainMenuController.StartStory_Click";
 
         [Fact]
         public void FirstStoryRound_StepsThroughTheTutorial_SavesItDone()
         {
             using var run = new GameRun();
-            run.RecordPurchase();
-            string[] screens = run.Start("type RegisterNameWindow.nameField Ali", "click RegisterNameWindow.OKButton_Click",
-                "click SelectModeSceneController.NormalVersionButton_Click", "wait 3", "click MessageBox.OKButton_Click", Story, "wait 7", "screen",
+            string[] screens = Screens(run.StartSubscribed(MainMenu("Ali", Story, "wait 7", "screen",
                 // A swipe the wrong way is not the step's.
                 Tap, "wait 1", "swipe up", "wait 1", "screen", "swipe down", "swipe up", "wait 3",
                 // Accelerate let go too soon starts again; then held to the full.
                 "click HUD.WheelieButton_Down", "wait 1", "screen", "click HUD.WheelieButton_Up", "screen",
                 "click HUD.WheelieButton_Down", "wait 2.5", "click HUD.WheelieButton_Up", "wait 3", "screen",
                 "click ChargingButton.BrakeButton_Hold", "wait 2", "click ChargingButton.BrakeButton_Release", "wait 8", "screen",
-                "click HUD.HornButton_Click", "wait 3", "screen", Tap, "wait 1", Tap, "wait 6", "screen").Split("== screen ==");
+                "click HUD.HornButton_Click", "wait 3", "screen", Tap, "wait 1", Tap, "wait 6", "screen")));
 
             Assert.Contains("Tutorial Window/myText: Welcome, brother!", screens[1]);
             Assert.Contains("Tutorial Window/myText: Swipe down", screens[2]);
@@ -36,7 +34,7 @@ namespace Game.Tests
             Assert.Contains("Start Offers/Label: Rush to a head start?", screens[8]);
             Assert.DoesNotContain("Tutorial Window", screens[8]);
 
-            screens = run.Start("click SelectModeSceneController.NormalVersionButton_Click", "wait 3", Story, "wait 7", "screen").Split("== screen ==");
+            screens = Screens(run.Start(Normal, "wait 3", Story, "wait 7", "screen"));
             Assert.Contains("Start Offers/Label: Rush to a head start?", screens[1]);
             Assert.DoesNotContain("Tutorial", screens[1]);
         }
