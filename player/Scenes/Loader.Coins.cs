@@ -113,6 +113,10 @@ namespace Player
             {
                 ChanceEgg egg = City.UiItem<ChanceEgg>("Egg " + i, panel.transform);
                 Label("Egg", egg.transform);
+                // The window is shown over a paused game, so the break clip runs on unscaled time.
+                egg.myAnimator = egg.gameObject.AddComponent<Animator>();
+                egg.myAnimator.updateMode = AnimatorUpdateMode.UnscaledTime;
+                egg.myAnimator.AddClip("break", 1f, (1f, "Deactivate"));
                 panel.eggs[i] = egg;
             }
             return panel;

@@ -16,6 +16,8 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
 
+        public AnimatorUpdateMode updateMode { get; set; }
+
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get => m_Controller;

@@ -18,6 +18,8 @@ namespace UnityEngine
             _owner = owner;
         }
 
+        internal bool _Unscaled => _owner is Animator animator && animator.updateMode == AnimatorUpdateMode.UnscaledTime;
+
         internal bool _IsPlaying => _clip != null && !_owner._destroyed;
 
         /// <summary>Plays clip from its start, in place of what was playing.</summary>

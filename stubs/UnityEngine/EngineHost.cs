@@ -120,7 +120,7 @@ namespace UnityEngine
             _RunCoroutines();
             foreach (ClipPlayback clip in _playing.ToArray())
             {
-                clip._Advance(Time.deltaTime);
+                clip._Advance(clip._Unscaled ? FrameSeconds : Time.deltaTime);
             }
             _playing.RemoveAll(clip => !clip._IsPlaying);
             foreach (MonoBehaviour b in behaviours)

@@ -78,9 +78,11 @@ namespace Game.Tests
         public void TappedChanceEgg_BreaksInFront()
         {
             using var run = new GameRun();
-            string[] screens = Run(run, "click MoreCoinsWindow.TabButton_Click 2", "click ChanceEgg#0.Button_Clicked", "screen");
+            string[] screens = Run(run, "click MoreCoinsWindow.TabButton_Click 2", "click ChanceEgg#0.Button_Clicked", "screen", "wait 1.5", "screen");
 
             Assert.Matches("Egg 1/Label: Egg\n.*Egg 2/Label: Egg\n.*Egg 0/Label: Egg", screens[1]);
+            Assert.DoesNotContain("Egg 0/", screens[2]);
+            Assert.Contains("Egg 1/", screens[2]);
         }
     }
 }
