@@ -447,12 +447,12 @@ public class User
     }
 
     /// <summary>
-    /// A purchase short of coins is refused, and the coins window opens to get more.
+    /// A purchase short of coins is refused, and the coins window opens on buying coins.
     /// </summary>
     void _NotEnoughCoins(int price, Action failed)
     {
         Debug.Log("not enough coins: " + Coins + " of " + price);
-        CommonUI.Instance.moreCoinsWindow.Activate();
+        CommonUI.Instance.BuyCoins();
         if (failed != null)
         {
             failed();
