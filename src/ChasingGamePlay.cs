@@ -70,7 +70,6 @@ public class ChasingGamePlay : Gameplay
 
     public override void PrepareHero()
     {
-        baseHero = heroController;
         Bike bike = User.CurrentUser.InstantiateSelectedBike();
         bikeThief.SetBike(bike);
         User.CurrentUser.DressUp(heroDresser);

@@ -3,7 +3,6 @@
 /// </summary>
 public enum GalvelioEaseMode
 {
-    CubicIn,
     CubicOut,
     CubicInOut,
 }

@@ -68,8 +68,6 @@ public static class MathHelper
     {
         switch (mode)
         {
-            case GalvelioEaseMode.CubicIn:
-                return flow * flow * flow;
             case GalvelioEaseMode.CubicOut:
                 float inverse = 1f - flow;
                 return 1f - inverse * inverse * inverse;

@@ -28,6 +28,7 @@ namespace Player
 
             gameplay.heroController = _Runner();
             gameplay.heroDresser = gameplay.heroController.heroDresser;
+            gameplay.baseHero = gameplay.heroController;
 
             Donkey donkey = City.Item<Donkey>("Donkey", null);
             donkey.leftX = -0.8f;

@@ -34,6 +34,11 @@ namespace Player
                 ("Take {0} passengers where they go", "{0} to go", 1, 3, 100),
                 ("Make way for the ambulance {0} times", "{0} to go", 0, 0, 0),
             };
+            settings.descText = new string[types.Length];
+            settings.toGoText = new string[types.Length];
+            settings.minTarget = new int[types.Length];
+            settings.maxTarget = new int[types.Length];
+            settings.xp = new int[types.Length];
             for (int i = 0; i < types.Length; i++)
             {
                 settings.descText[i] = types[i].desc;

@@ -9,9 +9,8 @@ namespace Player
     /// The "Loader" scene: the objects kept for the whole run. Under the GameController root (kept
     /// by its Awake) sit the common UI and its windows, the quests, the store data, the texts,
     /// formats and settings, the coins board and in-app purchases; beside it, its own root kept by
-    /// its Awake, Alraren with HamrahAval and the store's billing (CharkhooneIAP). Each other part's
-    /// data is filled by its owner's partial method, in a file of its own; until one is written the
-    /// call compiles away and the arrays keep the empty values given here.
+    /// its Awake, Alraren with HamrahAval and the store's billing (CharkhooneIAP). Each part's data
+    /// (store, story, quests, coins, keyboard) is filled in a file of its own, Loader.*.cs.
     /// </summary>
     static partial class Loader
     {
@@ -41,33 +40,16 @@ namespace Player
             gc.maxVolume = 0f;
 
             StoryLine story = Build.Add<StoryLine>(Build.Go("Story", root.transform));
-            story.tag = "main";
-            story.startingEnvironment = Environments.Tehran;
-            story.story = new StoryPart[0];
             gc.currentStory = story;
 
             _CommonUI(root.transform);
 
             QuestSettings questSettings = Build.Add<QuestSettings>(Build.Go("Quest Settings", root.transform));
-            int questTypes = Enum.GetValues(typeof(QuestType)).Length;
-            questSettings.descText = new string[questTypes];
-            questSettings.toGoText = new string[questTypes];
-            questSettings.minTarget = new int[questTypes];
-            questSettings.maxTarget = new int[questTypes];
-            questSettings.xp = new int[questTypes];
             QuestManager quests = Build.Add<QuestManager>(Build.Go("Quest Manager", root.transform));
             quests.settings = questSettings;
 
             StoreDB db = Build.Add<StoreDB>(Build.Go("Store DB", root.transform));
-            db.hairs = new StoreItemStruct[0];
-            db.mustaches = new StoreItemStruct[0];
-            db.shirts = new StoreItemStruct[0];
-            db.pants = new StoreItemStruct[0];
-            db.shoes = new StoreItemStruct[0];
-            db.bikes = new BikeItemSrtuct[0];
-            db.horns = new StoreItemStruct[0];
             db.extras = new StoreItemStruct[0];
-            db.defaultItems = new int[0];
 
             _Texts(root.transform);
             Formats formats = _Formats(root.transform);
@@ -79,12 +61,7 @@ namespace Player
             general.ErrorEmailSubject = "Motor error";
 
             CoinsSettings coins = Build.Add<CoinsSettings>(Build.Go("Coins Settings", root.transform));
-            coins.inAppCoins = new int[0];
-            coins.inAppPrices = new int[0];
             NickNameSettings nicknames = Build.Add<NickNameSettings>(Build.Go("Nickname Settings", root.transform));
-            nicknames.nicknames = new NickName[0];
-            nicknames.lastNickname = new NickName();
-            nicknames.moveAvailableInLevel = new int[0];
 
             _CoinsBoard(root.transform);
             InAppPurchases inApp = Build.Add<InAppPurchases>(Build.Go("In App Purchases", root.transform));

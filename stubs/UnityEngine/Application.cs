@@ -5,12 +5,10 @@ namespace UnityEngine
 {
     public static class Application
     {
-        internal static string _version = "130";
-
         public static bool isEditor => false;
 
-        /// <summary>The build's version; the host may change it (EngineHost.Version).</summary>
-        public static string version => _version;
+        /// <summary>The build's version.</summary>
+        public static string version => "130";
 
         /// <summary>The folder PlayerPrefs is kept in, set by the host (EngineHost.Reset).</summary>
         public static string persistentDataPath { get; internal set; }
@@ -34,12 +32,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Nothing is opened here: the address is logged and kept in EngineHost.OpenedUrls. As on a
+        /// Nothing is opened here: the address is logged. As on a
         /// device, the game goes to the background for it and the player comes back: paused, then resumed.
         /// </summary>
         public static void OpenURL(string url)
         {
-            EngineHost.OpenedUrls.Add(url);
             EngineHost.Log("OpenURL: " + url);
             EngineHost.SendApplicationPause(true);
             EngineHost.SendApplicationPause(false);

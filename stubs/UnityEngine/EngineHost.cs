@@ -18,24 +18,12 @@ namespace UnityEngine
         /// <summary>Where Debug.Log and the engine's own messages go (default: standard output).</summary>
         public static Action<string> Log = line => Console.Out.WriteLine(line);
 
-        /// <summary>Unscaled seconds each Frame advances the clock by.</summary>
-        public static float FrameSeconds = 0.02f;
 
-        /// <summary>Addresses the game passed to Application.OpenURL.</summary>
-        public static List<string> OpenedUrls { get; } = new List<string>();
+        /// <summary>Unscaled seconds each Frame advances the clock by.</summary>
+        public const float FrameSeconds = 0.02f;
 
         /// <summary>Raised by Application.Quit; the host ends the run.</summary>
         public static bool QuitRequested { get; internal set; }
-
-        /// <summary>The scene last loaded without "additive".</summary>
-        public static string CurrentSceneName { get; private set; }
-
-        /// <summary>Application.version (default "130").</summary>
-        public static string Version
-        {
-            get => Application._version;
-            set => Application._version = value;
-        }
 
         static readonly Dictionary<string, Action> _scenes = new Dictionary<string, Action>();
         static readonly List<(string name, bool additive, AsyncOperation operation)> _pendingLoads = new List<(string, bool, AsyncOperation)>();
@@ -57,7 +45,7 @@ namespace UnityEngine
         /// <summary>
         /// A fresh start: the clock at 0, an empty world (objects of an earlier run count as
         /// destroyed), Random seeded, no keys held, PlayerPrefs read from persistentDataPath.
-        /// Registered scenes, Log, FrameSeconds and Version stay.
+        /// Registered scenes and Log stay.
         /// </summary>
         public static void Reset(string persistentDataPath, int seed)
         {
@@ -82,9 +70,7 @@ namespace UnityEngine
             Random._Seed(seed);
             Input._held.Clear();
             AudioListener.volume = 1f;
-            OpenedUrls.Clear();
             QuitRequested = false;
-            CurrentSceneName = null;
             Directory.CreateDirectory(persistentDataPath);
             Application.persistentDataPath = persistentDataPath;
             PlayerPrefs._Load();
@@ -460,7 +446,6 @@ namespace UnityEngine
                         _DestroyNow(root);
                     }
                 }
-                CurrentSceneName = name;
             }
             _building++;
             try
