@@ -16,7 +16,14 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
 
-        public AnimatorUpdateMode updateMode { get; set; }
+        [SerializeField]
+        AnimatorUpdateMode m_UpdateMode;
+
+        public AnimatorUpdateMode updateMode
+        {
+            get => m_UpdateMode;
+            set => m_UpdateMode = value;
+        }
 
         public RuntimeAnimatorController runtimeAnimatorController
         {

@@ -1,5 +1,5 @@
 // Stands in for Unity's engine: a sound player. Nothing is heard: after Play it counts as playing
-// for its clip's length in scaled time, until Stop or until its object is deactivated. With
+// for its clip's length in real (unscaled) time, as sound goes on while the game is paused, until Stop or until its object is deactivated. With
 // playOnAwake it plays each time it comes alive.
 namespace UnityEngine
 {
@@ -42,17 +42,17 @@ namespace UnityEngine
             set => m_Pitch = value;
         }
 
-        public bool isPlaying => _playing && m_audioClip != null && Time._time - _startTime < m_audioClip.length;
+        public bool isPlaying => _playing && m_audioClip != null && Time._unscaledTime - _startTime < m_audioClip.length;
 
         /// <summary>The playing position in seconds; set while stopped, it is where the next Play starts.</summary>
         public float time
         {
-            get => isPlaying ? (float)(Time._time - _startTime) : _startAt;
+            get => isPlaying ? (float)(Time._unscaledTime - _startTime) : _startAt;
             set
             {
                 if (isPlaying)
                 {
-                    _startTime = Time._time - value;
+                    _startTime = Time._unscaledTime - value;
                 }
                 else
                 {
@@ -64,7 +64,7 @@ namespace UnityEngine
         public void Play()
         {
             _playing = m_audioClip != null;
-            _startTime = Time._time - _startAt;
+            _startTime = Time._unscaledTime - _startAt;
             _startAt = 0f;
         }
 
