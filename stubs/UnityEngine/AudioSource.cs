@@ -1,6 +1,6 @@
 // Stands in for Unity's engine: a sound player. Nothing is heard: after Play it counts as playing
-// for its clip's length in real (unscaled) time, as sound goes on while the game is paused, until Stop or until its object is deactivated. With
-// playOnAwake it plays each time it comes alive.
+// for its clip's length in unscaled time (sound goes on while the game is paused), until Stop or
+// until its object is deactivated. With playOnAwake it plays each time it comes alive.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
