@@ -19,8 +19,8 @@ namespace Player
             gameplay.scene = Scenes.Gameplay;
             gameplay.musicClips = City.Clips("Chase Music", 2, 120f);
             gameplay.musicLowVolume = 0.3f;
-            gameplay.coinsPools = new[] { _CoinsPool(1, root.transform), _CoinsPool(1, root.transform), _CoinsPool(2, root.transform) };
-            gameplay.showingCoinsPool = new[] { _ShowingCoins(5, root.transform), _ShowingCoins(2, root.transform), _ShowingCoins(1, root.transform) };
+            gameplay.coinsPools = new[] { GameplayNormal.CoinsPool("Coins 1", 1, root.transform), GameplayNormal.CoinsPool("Coins 2", 1, root.transform), GameplayNormal.CoinsPool("Coins 3", 2, root.transform) };
+            gameplay.showingCoinsPool = new[] { GameplayNormal.ShowingCoins(5, root.transform), GameplayNormal.ShowingCoins(2, root.transform), GameplayNormal.ShowingCoins(1, root.transform) };
             gameplay.nearMissPool = Player.Build.Add<NearMissEffectsPool>(Player.Build.Go("Near Misses", root.transform));
             gameplay.nearMissPool.poolTransform = gameplay.nearMissPool.transform;
             gameplay.nearMissPool.prefab = Player.Build.Prefab(City.Item<NearMissEffect>("Near Miss", null).gameObject);
@@ -74,33 +74,6 @@ namespace Player
             Object.DestroyImmediate(runner.headTransform.gameObject);
             runner.headTransform = runner.heroDresser.bodyPartTransforms[(int)BodyParts.Head];
             return runner;
-        }
-
-        static CoinsPool _CoinsPool(int value, Transform parent)
-        {
-            CoinsPool pool = Player.Build.Add<CoinsPool>(Player.Build.Go("Coins " + value, parent));
-            pool.poolTransform = pool.transform;
-            Coin coin = City.Item<Coin>("Coin", null);
-            coin.value = value;
-            coin.leftX = -0.3f;
-            coin.rightX = 0.3f;
-            Object.DestroyImmediate(coin.myAnimator.gameObject);
-            coin.myAnimator = coin.gameObject.AddComponent<Animator>();
-            coin.myAnimator.AddClip("collect", 0.3f, (0.3f, "AnimDone"));
-            pool.prefab = Player.Build.Prefab(coin.gameObject);
-            pool.count = 10;
-            return pool;
-        }
-
-        static ShowingCoinsPool _ShowingCoins(int value, Transform parent)
-        {
-            ShowingCoinsPool pool = Player.Build.Add<ShowingCoinsPool>(Player.Build.Go("Showing Coins " + value, parent));
-            pool.poolTransform = pool.transform;
-            ShowingCoin coin = City.Item<ShowingCoin>("Coin " + value, null);
-            coin.value = value;
-            pool.prefab = Player.Build.Prefab(coin.gameObject);
-            pool.count = 5;
-            return pool;
         }
     }
 }

@@ -20,8 +20,8 @@ namespace Player
             gameplay.manualLoad = true;
             gameplay.musicClips = City.Clips("Music", 3, 120f);
             gameplay.musicLowVolume = 0.3f;
-            gameplay.coinsPools = new[] { _CoinsPool("Coins 1", 1, root.transform), _CoinsPool("Coins 2", 1, root.transform), _CoinsPool("Coins 3", 2, root.transform) };
-            gameplay.showingCoinsPool = new[] { _ShowingCoins(5, root.transform), _ShowingCoins(2, root.transform), _ShowingCoins(1, root.transform) };
+            gameplay.coinsPools = new[] { CoinsPool("Coins 1", 1, root.transform), CoinsPool("Coins 2", 1, root.transform), CoinsPool("Coins 3", 2, root.transform) };
+            gameplay.showingCoinsPool = new[] { ShowingCoins(5, root.transform), ShowingCoins(2, root.transform), ShowingCoins(1, root.transform) };
 
             gameplay.nearMissPool = Player.Build.Add<NearMissEffectsPool>(Player.Build.Go("Near Misses", root.transform));
             gameplay.nearMissPool.poolTransform = gameplay.nearMissPool.transform;
@@ -41,7 +41,7 @@ namespace Player
         }
 
         // A pool of coins of one value; a coin's collect clip gives it back to the pool.
-        static CoinsPool _CoinsPool(string name, int value, Transform parent)
+        internal static CoinsPool CoinsPool(string name, int value, Transform parent)
         {
             CoinsPool pool = Player.Build.Add<CoinsPool>(Player.Build.Go(name, parent));
             pool.poolTransform = pool.transform;
@@ -56,7 +56,7 @@ namespace Player
             return pool;
         }
 
-        static ShowingCoinsPool _ShowingCoins(int value, Transform parent)
+        internal static ShowingCoinsPool ShowingCoins(int value, Transform parent)
         {
             ShowingCoinsPool pool = Player.Build.Add<ShowingCoinsPool>(Player.Build.Go("Showing Coins " + value, parent));
             pool.poolTransform = pool.transform;
