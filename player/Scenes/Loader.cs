@@ -187,7 +187,6 @@ namespace Player
             formats.minute = "minutes";
             formats.second = "seconds";
             formats.and = "and";
-            formats.storyToGoTemplates = new string[0];
             formats.aboutString = "about";
             formats.meterString = "m";
             formats.kilometerString = "km";
