@@ -119,6 +119,8 @@ public class StartOffersWindow : WindowBase {
 	protected override void Activating ()
 	{
 		base.Activating ();
+		// Cleared before the slots are reset, so an offer bought earlier is not refunded.
+		SelectedIndex = -1;
 		// slots and offers are matched by index, so offers needs at least as many entries as
 		// slots.
 		for (int i = 0; i < slots.Length; i++) {
@@ -126,8 +128,6 @@ public class StartOffersWindow : WindowBase {
 			string title = Formats.Instance.GetDistanceString(offers[i].meters);
 			slots[i].SetUp(i, title, string.Format(Formats.Instance.coinsFormat, offers[i].price), offers[i].sprite);
 		}
-
-		SelectedIndex = -1;
 	}
 
 	public void LetsGoButton_Click() {
