@@ -117,7 +117,7 @@ public class ColoringPanel : MonoBehaviour
         {
             for (int i = 0; i < StoreDB.Instance.bikes.Length; i++)
             {
-                if(StoreDB.Instance.bikes[i].colors.Length > max)
+                if(StoreDB.Instance.bikes[i].colors != null && StoreDB.Instance.bikes[i].colors.Length > max)
                 {
                     max =  StoreDB.Instance.bikes[i].colors.Length;
                 }

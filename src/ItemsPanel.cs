@@ -181,13 +181,13 @@ public class ItemsPanel : MonoBehaviour {
 				order[sorted[i].orderIndex]  = sorted[i];
 			}
 		}
-		// Empty positions are then filled in array order, so an item with a fixed position can
-		// appear a second time.
+		// Empty positions are then filled in array order with the items not placed yet.
 		var j = 0;
 		for(int i=0;i<sorted.Length;i++)
 		{
 			if(order[i]==null)
 			{
+				while(Array.IndexOf(order,sorted[j])>=0) j++;
 				order[i]=sorted[j++];
 			}
 		}
