@@ -12,8 +12,8 @@ public class TechnicalInfoBoard : MonoBehaviour
 
 
     /// <summary>
-    /// Uses the highest value over all bikes so every bar shares one scale; the 2% margin keeps the
-    /// top bike short of full.
+    /// Scales each bar to that stat's highest value over all bikes; the 2% margin keeps the top
+    /// bike short of full.
     /// </summary>
     public void    Init    ()
     {
@@ -33,20 +33,18 @@ public class TechnicalInfoBoard : MonoBehaviour
         }
 
         speedSlider.maxValue    = maxSpeed 	    * 1.02f;
-        // Every slider takes its maximum from speed, not from its own computed maximum.
-        acceleration.maxValue   = maxSpeed      * 1.02f;
-        brakeSlider.maxValue    = maxSpeed      * 1.02f;
-        technicalSlider.maxValue= maxSpeed      * 1.02f;
-        consumeSlider.maxValue  = maxSpeed      * 1.02f;
+        acceleration.maxValue   = maxAcceleration * 1.02f;
+        brakeSlider.maxValue    = maxBrakePower * 1.02f;
+        technicalSlider.maxValue= maxTechnical  * 1.02f;
+        consumeSlider.maxValue  = maxConsumeRate * 1.02f;
     }
 
     public void    Show    (BikeInfo bikeInfo)
     {
 	    speedSlider.value       =    bikeInfo.GetSpeed();
 	    acceleration.value      =   bikeInfo.GetAcceleration();
-	    // Brake and consume show acceleration and resistance values as written.
-	    brakeSlider.value       =   bikeInfo.GetAcceleration();
+	    brakeSlider.value       =   bikeInfo.GetBrake();
         technicalSlider.value   =   bikeInfo.GetResistance();
-        consumeSlider.value     =   bikeInfo.GetResistance();
+        consumeSlider.value     =   bikeInfo.GetConsumeRate();
 	}
 }
