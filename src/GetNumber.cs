@@ -98,13 +98,12 @@ public class GetNumber : MonoBehaviour {
 	{
 		this.min = _min;
 		this.max = _max;
-		// Clamps the stored value directly, without touching the boxes, while digit events are
-		// suppressed.
-		this.donotCalculate = true;
-		this.number = Mathf.Clamp (this.Number, this.min, this.max);
-		this.donotCalculate = false;
 		// The digit count follows the width of max, so max 900 gives 3 boxes and max 15 gives 2.
 		this.digits = this.max.ToString ().Length;
+		// Clamps the value and writes it into the boxes while digit events are suppressed.
+		this.donotCalculate = true;
+		this.Number = Mathf.Clamp (this.Number, this.min, this.max);
+		this.donotCalculate = false;
 		Debug.Log (this.name + ", number=" + this.Number + ", min=" + this.min + ", max="
 			+ this.max + ", digits=" + this.digits);
 		var boxWidth = this.digits <= 5 ? 90 : 80;

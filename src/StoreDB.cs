@@ -52,7 +52,7 @@ public class StoreDB : MonoBehaviour {
 	{
 		get 
 		{
-			return isAnythingLeftToBuy;
+			return isAnythingLeftToBuy = _CheckIfIsAnthingLeftToBuy();
 		}
 	}
 
