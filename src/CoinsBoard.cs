@@ -158,7 +158,7 @@ public class CoinsBoard : MonoBehaviour {
 
     private void Update() {
         if (isCounting) {
-            time += Time.fixedDeltaTime;
+            time += Time.unscaledDeltaTime;
             float flow = MathHelper.GetEaseFlow(time / duration, GalvelioEaseMode.CubicOut);
 
             if (flow >= 1f) {

@@ -47,9 +47,9 @@ public class PayMorgageWindow : WindowBase {
 		} else {
 			this.isPaymentOverdue = true;
 			this.myText.text = TextDictionary.Instance.FormatText (payOverdueString);
-			this.payMorgageLayout.SetActive (true);
+			this.payMorgageLayout.SetActive (false);
 			this.earlyPayLayout.SetActive (false);	
-			this.payOverDuePaymentLayout.SetActive (false);
+			this.payOverDuePaymentLayout.SetActive (true);
 		}
 
 

@@ -67,6 +67,7 @@ public class StoreController : SceneBase {
 			}
 			else
 			{
+				this.currentCategory=defaultCategory;
 				this._LoadSection(StoreController.GetStoreSectionFromCategory(defaultCategory));
 			}
 			// defaultCategory is one-shot and reset after use.

@@ -24,6 +24,7 @@ abstract public class StoreSectionBase : MonoBehaviour {
         {
             StoreController.defaultCategory = StoreController.GetStoreCategoryFromSection(section);
             Scene.LoadGame(Scenes.Store);
+            return;
         }
 
         if (rectTransform != null)

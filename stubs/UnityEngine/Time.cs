@@ -8,9 +8,13 @@ namespace UnityEngine
         internal static double _time;
         internal static double _unscaledTime;
         internal static float _deltaTime;
+        internal static float _unscaledDeltaTime;
 
         /// <summary>Scaled seconds since the last frame: the host's step times timeScale.</summary>
         public static float deltaTime => _deltaTime;
+
+        /// <summary>Seconds since the last frame, whatever timeScale is.</summary>
+        public static float unscaledDeltaTime => _unscaledDeltaTime;
 
         /// <summary>Scaled seconds since the start.</summary>
         public static float time => (float)_time;
@@ -28,6 +32,7 @@ namespace UnityEngine
             _time = 0;
             _unscaledTime = 0;
             _deltaTime = 0f;
+            _unscaledDeltaTime = 0f;
             _timeScale = 1f;
             fixedDeltaTime = 0.02f;
         }
@@ -35,6 +40,7 @@ namespace UnityEngine
         internal static void _Advance(float step)
         {
             _unscaledTime += step;
+            _unscaledDeltaTime = step;
             _deltaTime = step * _timeScale;
             _time += _deltaTime;
         }
