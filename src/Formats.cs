@@ -91,9 +91,9 @@ public class Formats : MonoBehaviour
 
             // Whole kilometers are shown without a decimal; otherwise one decimal with "/" as the
             // separator, e.g. 2500 gives "2/5".
-            if (kilometers - Mathf.Round(kilometers) < 0.1f)
+            if (Mathf.Abs(kilometers - Mathf.Round(kilometers)) < 0.1f)
             {
-                return kilometerString + " " + kilometers;
+                return kilometerString + " " + Mathf.Round(kilometers);
             }
             else
             {

@@ -107,5 +107,16 @@ namespace Game.Tests
             Assert.DoesNotContain("Passenger Distance", screens[4]);
             Assert.InRange(Number(screens[4], Coins) - Number(screens[3], Coins), total / 10, total / 10 + 12);
         }
+
+        [Fact]
+        public void Isfahan_SidewalkRideOverAKilometre_GameOverShowsKilometresWithOneDecimal()
+        {
+            using var run = new GameRun();
+            // About 1.7 km along the sidewalk; the ride's quest panel is skipped on to the game over.
+            string[] screens = Round(run, 5, Offers, "swipe down", "swipe down", "wait 200", Crash, "wait 6",
+                "click NewNicknameWindow.CloseButton_Click", "wait 5", "click QuestsDonePanel.SkipNextButton_Click", "wait 1", "screen");
+
+            Assert.Matches(@"Game Over/Distance: km 1/\d\n", screens[1]);
+        }
     }
 }
