@@ -103,6 +103,11 @@ public class MainMenuController : SceneBase {
 		VelmeRel.Alraren.OnUserStateChanged -= Alraren_OnUserStateChanged;
 	}
 
+	void OnDestroy ()
+	{
+		SytaVel.FetchGifts.OnCollected -= FetchGifts_OnCollected;
+	}
+
 	void Alraren_OnUserStateChanged (bool isRegistered)
 	{
 		// The subscribe button is always hidden; unsubscribe shows only when registered.

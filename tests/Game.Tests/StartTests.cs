@@ -85,7 +85,8 @@ namespace Game.Tests
         {
             using var run = new GameRun();
             run.RecordGift(-1, 500);
-            string[] screens = Screens(StartAsAli(run, "click MainMenuController.PhoneButton_Click", "wait 2", "screen"));
+            string[] screens = Screens(StartAsAli(run, "click MainMenuController.SelectModeButton_Click", "wait 3", Normal, "wait 3",
+                "click MainMenuController.PhoneButton_Click", "wait 2", "screen"));
 
             Assert.Contains("coinsText: 1,800", screens[3]);
         }
