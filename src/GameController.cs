@@ -434,7 +434,7 @@ public partial class GameController : SceneBase
 
     public void Language_Chenge_Hezzi()
     {
-        ChangeLanguage("en");
+        ChangeLanguage("fa");
         KeyPad.keypad.language_chenge = true;
         KeyPad.keypad.language = "0";
         Alphabet.yeKalameKoli = "یشژزرذدخحچجثتپبآالکگفعغظطضصشسئنمیۀزص";
@@ -447,7 +447,7 @@ public partial class GameController : SceneBase
 
     public void Language_Chenge_English()
     {
-        ChangeLanguage("fa");
+        ChangeLanguage("en");
         KeyPad.keypad.language_chenge = true;
 
         KeyPad.keypad.language = "1";

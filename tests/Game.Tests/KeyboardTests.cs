@@ -65,7 +65,7 @@ namespace Game.Tests
             string[] s = Run(run, "click GameController.UserCreation", "click GameController.Subscribe 0", "wait 1", "screen",
                 "type GameController.ConfirmText 1234", "click HamrahAval.ConfirmCode", "wait 1", "screen",
                 "click GameController.Subscribe 0", "wait 1", "type GameController.PuConfirmText 1234", "click GameController.ConfirmPUCode", "wait 1", "screen",
-                "click GameController.Language_Chenge_Hezzi", "click GameController.Subscribe 2", "screen");
+                "click GameController.Language_Chenge_English", "click GameController.Subscribe 2", "screen");
             // The first subscription asks for a code and takes none.
             Assert.Contains("action=subscribe", s[0]);
             Assert.Contains("ConfirmCodePanel/ConfirmLable", s[1]);
