@@ -246,7 +246,7 @@ public partial class GameController : SceneBase
         ObscuredPrefs.SetInt("digit." + CurrentUser.Name + ".comma", CurrentUser.colors[3]);
         ObscuredPrefs.SetInt("digit." + CurrentUser.Name + ".after.letter", CurrentUser.colors[4]);
         ObscuredPrefs.SetInt("digit." + CurrentUser.Name + ".max", CurrentUser.colors[5]);
-        ObscuredPrefs.SetInt("LANG", CurrentUser.Language == Language.Farsi ? 1 : 2);
+        ObscuredPrefs.SetInt("LANG", (int)CurrentUser.Language);
 
 
     }

@@ -25,12 +25,16 @@ namespace Game.Tests
         {
             using GameRun run = Paid();
             string[] s = Run(run, "click GameController.UserCreation", "click GameController.Language_Chenge_Hezzi", "screen",
-                "click GameController.Language_Chenge_English", "click GameController.Start_Uper_Keyboard_Down", "screen");
+                "click GameController.Language_Chenge_English", "click GameController.Start_Uper_Keyboard_Down", "screen",
+                "click GameController.Start_Uper_Keyboard_Down_UperC", "click GameController.SaveUser", "click GameController.Save", "screen");
             Assert.Contains("Farsi Alphabet/ا/Label: ا", s[1]);
             Assert.DoesNotContain("English Alphabet", s[1]);
             Assert.Contains("English Alphabet/_lowerC/q/Label: q", s[2]);
             Assert.DoesNotContain("Farsi Alphabet", s[2]);
             Assert.DoesNotContain("_upperC", s[2]);
+            // Saved in English, Save takes the English keys back to lower case.
+            Assert.Contains("English Alphabet/_lowerC/q/Label: q", s[3]);
+            Assert.DoesNotContain("_upperC", s[3]);
         }
 
         [Fact]
