@@ -345,6 +345,9 @@ namespace VelmeRel
             else
             {
                 int deltaDay = today.DayOfYear - LastRewardDay;
+                // The last reward was in the year before: add that year's days.
+                if (deltaDay < 0)
+                    deltaDay += System.DateTime.IsLeapYear(today.Year - 1) ? 366 : 365;
                 if (deltaDay > 0)
                     rew = deltaDay;
             }

@@ -43,6 +43,11 @@ namespace Game.Tests
             Assert.Contains("usernameTextEN: Ali", screens[2]);
             Assert.Contains("coinsText: 1,300", screens[2]);
             Assert.DoesNotContain("Daily reward", screens[2]);
+
+            // A last reward late in the year before (a day number past today's) gives today's.
+            string prefs = Path.Combine(run.DataPath, "PlayerPrefs.txt"), day = "AlrarenLastReward\t";
+            File.WriteAllText(prefs, File.ReadAllText(prefs).Replace(day + System.DateTime.Now.DayOfYear, day + (System.DateTime.Now.DayOfYear + 1)));
+            Assert.Contains("Daily reward", run.Start(Normal, "wait 3", "screen"));
         }
 
         [Fact]
