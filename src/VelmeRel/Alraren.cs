@@ -290,6 +290,8 @@ namespace VelmeRel
             Debug.Log("GiveRewardAnyway");
 
             GiveReward(1);
+
+            waitOverlay.SetActive(false);
         }
 
         public static void GiveReward()
