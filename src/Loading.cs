@@ -44,6 +44,8 @@ public class Loading : MonoBehaviour {
     }
 
     public void TurnOn(System.Action doneMethod = null) {
+        CancelInvoke("_ItIsOff");
+
         if (OnTurnOn != null) {
             OnTurnOn(this);
         }

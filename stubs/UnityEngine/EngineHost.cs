@@ -386,8 +386,8 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                _invokes.Remove(call);
-                if (call._target._destroyed)
+                // One cancelled by an earlier call of this frame does not run.
+                if (!_invokes.Remove(call) || call._target._destroyed)
                 {
                     continue;
                 }

@@ -43,6 +43,18 @@ namespace UnityEngine
             EngineHost._invokes.Add(new InvokeCall(this, methodName, Time._time + time));
         }
 
+        /// <summary>Cancels this behaviour's pending Invokes of the method of that name.</summary>
+        public void CancelInvoke(string methodName)
+        {
+            EngineHost._invokes.RemoveAll(call => ReferenceEquals(call._target, this) && call._method == methodName);
+        }
+
+        /// <summary>Cancels all of this behaviour's pending Invokes.</summary>
+        public void CancelInvoke()
+        {
+            EngineHost._invokes.RemoveAll(call => ReferenceEquals(call._target, this));
+        }
+
         public static void print(object message)
         {
             Debug.Log(message);

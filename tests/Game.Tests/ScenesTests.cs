@@ -25,6 +25,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Credits_LeftSoonAfterLoading_MainMenuComesOnceTheLoadingScreenIsOn()
+        {
+            using var run = new GameRun();
+            string[] screens = Run(run, "click MainMenuController.CreditsButton_Click", "wait 1.2", "click CreditsScene.ExitButton_Click",
+                "wait 0.4", "screen", "wait 3", "screen");
+
+            // The credits' loading screen went off 0.7 s before: that is no call to load the menu yet.
+            Assert.Contains("Credits/Exit Button", screens[1]);
+            Assert.DoesNotContain("MainMenu/", screens[1]);
+            Assert.Contains("MainMenu/User Info Box/usernameTextEN: Ali", screens[2]);
+        }
+
+        [Fact]
         public void Info_EditsTheStoryPosition()
         {
             using var run = new GameRun();
