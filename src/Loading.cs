@@ -26,6 +26,8 @@ public class Loading : MonoBehaviour {
 
     public void TurnOffImmediately() {
         myGameObject.SetActive(false);
+        isOn = false;
+        CancelInvoke();
     }
 
     public void TurnOff(System.Action doneMethod = null) {
