@@ -110,9 +110,9 @@ public class Scene
 
     public static void LoadMovie(string movieScene)
     {
-        Loading loadingOut = GameController.Instance.loading;
+        Loading loadingOut = GameController.Instance != null ? GameController.Instance.loading : null;
 
-        if (currentScene != Scenes.Gameplay)
+        if (currentScene != Scenes.Gameplay && GameController.Instance != null)
         {
             GameController.Instance.StopMusicMenu();
         }   
@@ -137,7 +137,8 @@ public class Scene
         Application.LoadLevel(movieScene);
         // The loading screen is turned off right after the load call, since movie scenes do not
         // report through LevelLoaded.
-        GameController.Instance.loading.TurnOff();
+        if (GameController.Instance != null)
+            GameController.Instance.loading.TurnOff();
     }
 
     public static void Load (Scenes scene)
@@ -150,13 +151,13 @@ public class Scene
         }
         currentScene = scene;
 
-        Loading loadingOut = GameController.Instance.loading;
+        Loading loadingOut = GameController.Instance != null ? GameController.Instance.loading : null;
 
         // Any move to or from the store uses the store loading screen.
-        if (prevScene == Scenes.Store || currentScene == Scenes.Store)
+        if (GameController.Instance != null && (prevScene == Scenes.Store || currentScene == Scenes.Store))
             loadingOut = GameController.Instance.loadingStore;
 
-        if (scene == Scenes.Gameplay)
+        if (scene == Scenes.Gameplay && GameController.Instance != null)
         {
             GameController.Instance.StopMusicMenu();
         }
