@@ -30,7 +30,7 @@ public partial class GameController : SceneBase {
         get { return currentOnlineVersion;}
         set {
             currentOnlineVersion = value;
-            if (!float.TryParse(currentOnlineVersion, out currentOnlineVersionF)) {
+            if (!float.TryParse(currentOnlineVersion, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out currentOnlineVersionF)) {
                 currentOnlineVersionF = 0;
             }
         }

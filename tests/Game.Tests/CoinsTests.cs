@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using Xunit;
 using static Game.Tests.Play;
@@ -72,6 +73,26 @@ namespace Game.Tests
             string[] screens = Run(run, "click MoreCoinsWindow.CloseButton_Click", Ok, "wait 2", "screen");
 
             Assert.Contains("coinsText: 1,800\n", screens[1]);
+        }
+
+        [Fact]
+        public void OnlineVersionWithADot_ReadTheSameOnACommaDecimalPhone()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+            try
+            {
+                using var run = new GameRun();
+                string[] screens = Run(run, "click GameController.set_CurrentOnlineVersion 130.5", "click MoreCoinsWindow.TabButton_Click 1",
+                    "click FreeCoinsMenu.SuccessfullyDone UpdateTheGame", "screen");
+
+                // 130.5 is newer than this build's 130, so the update row pays.
+                Assert.Contains("messageText: Thanks for updating the game!", screens[1]);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
