@@ -31,6 +31,9 @@ public partial class GameController : SceneBase
     void OnDestroy()
     {
         _instance = null;
+        MainMenuController.OnShowUnlockWindow -= ShowUnlockWindow;
+        User.OnLoad -= User_OnLoad;
+        VelmeRel.Alraren.OnIntroDone -= Alraren_OnIntroDone;
     }
 
     public void SetCarCount(int newCount)
