@@ -70,6 +70,11 @@ public class TextDictionary : MonoBehaviour {
 		User.OnLoad += User_OnLoad;
 	}
 
+	void OnDestroy ()
+	{
+		User.OnLoad -= User_OnLoad;
+	}
+
 	void User_OnLoad (string username)
 	{
 		bool isMale = true;
