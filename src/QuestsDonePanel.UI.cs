@@ -67,7 +67,7 @@ public class QuestsDonePanel : WindowBase {
 
 	/// <summary>
 	/// Two operations have to finish before the new quests come in: the XP fill and the hand
-	/// animation. The count is never reset here.
+	/// animation. Activate resets the count.
 	/// </summary>
 	int OperationsDone {
 		get {
@@ -98,6 +98,9 @@ public class QuestsDonePanel : WindowBase {
 
 	public void Activate(bool quest1Done, bool quest2Done, bool quest3Done) {
 		isEnded = false;
+		xpAdded = false;
+		operationsDone = 0;
+		clicks = 0;
 		addingXp = 0;
 		addingDuration = 0;
 		for (int i = 0; i < slots.Length; i++) {

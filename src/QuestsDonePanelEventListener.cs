@@ -14,8 +14,9 @@ public class QuestsDonePanelEventListener : MonoBehaviour {
 
 	void HandIsDone() {
 		doneCount++;
-		// The panel is told only once, on the second hand event; later events are ignored.
+		// The panel is told on the second hand event, and the count starts again for the next showing.
 		if (doneCount == 2) {
+			doneCount = 0;
 			panel.HandIsDone();
 		}
 	}
