@@ -121,7 +121,7 @@ public class StoryItemsNeededWindow : WindowBase {
         descText.text = haveToBuyItems ? haveToBuyItemsText : haveToUseItemsText;
 
 		// Slots are centred: an odd count puts slot 0 at x=0 and the rest at ±170, ±340; an even
-		// count uses ±85, ±170. Example: with 2 items, slot 0 goes to +85 and slot 1 to -85.
+		// count uses ±85, ±255. Example: with 2 items, slot 0 goes to +85 and slot 1 to -85.
 		bool hasOddSlotsCount = Mathf.Min(slots.Length, items.Count) % 2 == 1;
 		for (int i = 0; i < slots.Length; i++) {
 
@@ -137,7 +137,7 @@ public class StoryItemsNeededWindow : WindowBase {
                 x = i == 0 ? 0 : (((i - 1) / 2 + 1) * 170) * (direction);
             }
             else {
-                x = (i / 2 + 1) * 85 * (direction);
+                x = (i / 2 * 170 + 85) * (direction);
             }
             slots[i].myTransform.anchoredPosition = new Vector2(x, slots[i].myTransform.anchoredPosition.y);
 		}
