@@ -138,14 +138,14 @@ public class StoryLine : MonoBehaviour {
                 else return Formats.Instance.meterString + " " + amount;
 
             case StoryPartType.PlayForTime:
-                if (amount > 3600) {
+                if (amount >= 3600) {
 				int hours = amount / 3600;
 				int minutes = amount % 3600 / 60;
 				// Placeholders reorder the arguments: minute word, minutes, "and", hour word,
 				// hours. For example 3700 seconds gives 1 hour and 1 minute.
 				return string.Format("{3} {2} {4} {1} {0}", hours, Formats.Instance.hour, minutes, Formats.Instance.minute, Formats.Instance.and );
 			} else if (amount > 60) {
-				// Between 61 and 3600 seconds only whole minutes are shown; the seconds are
+				// Between 61 and 3599 seconds only whole minutes are shown; the seconds are
 				// dropped.
 				int minutes = amount % 3600 / 60;
 				return string.Format("{1} {0}", minutes, Formats.Instance.minute);
@@ -422,7 +422,6 @@ public class StoryLine : MonoBehaviour {
 					totalMeters = action.meters;
                     return action.prefab;
                 }
-				companionName = string.Empty;
 				totalMeters = -1;
                 return null;
             }
@@ -602,13 +601,13 @@ Debug.Log("2-companion take on percent=" + a);
 
 		if (currentAction == null) {
 			currentEnvironment = startingEnvironment;
-			realPositionOfCurrentActionStep += (float)story[NodeIndex].amount * NodeProgress;
+			realPositionOfCurrentActionStep += (float)CurrentStoryPart.amount * NodeProgress;
 			for (int i = NodeIndex - 1; i >= 0; i--) {
 				realPositionOfCurrentActionStep += (float) story[i].amount ;
 			}  
 		} else {
 			currentEnvironment = currentAction.environment;
-			realPositionOfCurrentActionStep += (float)story[NodeIndex].amount * NodeProgress;
+			realPositionOfCurrentActionStep += (float)story[NodeIndex].amount * NodeProgress - (float)story[partIndex].amount * trigger.percent;
 			for (int i = NodeIndex - 1; i >= partIndex; i--) {
 				realPositionOfCurrentActionStep += (float) story[i].amount;
 			}
@@ -618,10 +617,10 @@ Debug.Log("2-companion take on percent=" + a);
 			nextEnvironment = currentEnvironment;
 		} else {
 			nextEnvironment = nextAction.environment;
-			// The distance to the next change counts only its percent of the current part and the
-			// whole parts in between, and leaves out the part where the change happens.
-			realPositionOfNextActionStep += (float) story[NodeIndex].amount * story[NodeIndex].triggers[nextActionTriggerIndex].percent;
-			for (int i = NodeIndex + 1; i < nextActionPartIndex; i++) {
+			// The distance from the player to the next change: up to its percent of its part, less
+			// the progress in the current part, plus the whole parts from this one up to its part.
+			realPositionOfNextActionStep += (float) story[nextActionPartIndex].amount * story[nextActionPartIndex].triggers[nextActionTriggerIndex].percent - (float) story[NodeIndex].amount * NodeProgress;
+			for (int i = NodeIndex; i < nextActionPartIndex; i++) {
 				realPositionOfNextActionStep += (float)story[i].amount;
 			}
 			totalDistance = realPositionOfCurrentActionStep + realPositionOfNextActionStep;
@@ -709,7 +708,7 @@ Debug.Log("2-companion take on percent=" + a);
 
 	/// <summary>
 	/// Searches forward for the first trigger strictly beyond the current progress. Later parts use
-	/// p = 1, so only percents above 1 count there.
+	/// p = -1, so every trigger there counts.
 	/// </summary>
 	StoryTriggerAction _GetNextActionOfType(StoryTriggerActionType type, int nodeIndex, float progress, out int partIndex, out int triggerIndex){
 		if (nodeIndex >= story.Length) {
@@ -718,7 +717,7 @@ Debug.Log("2-companion take on percent=" + a);
 			return null;
 		}
 		for (int i = nodeIndex; i < story.Length; i++){
-			float p = (i == nodeIndex) ? progress : 1f;
+			float p = (i == nodeIndex) ? progress : -1f;
 			for (int j = 0; j < story[i].triggers.Length; j++){
 				if (story[i].triggers[j].percent > p){
 					for (int k = 0; k < story[i].triggers[j].actions.Length; k++){
