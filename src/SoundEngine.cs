@@ -25,15 +25,15 @@ public class SoundEngine : MonoBehaviour
 
     /// <summary>
     /// The queue stays sorted by descending emergencyLevel; a sound goes before the first
-    /// lower-priority entry and, if it becomes the head, takes over that source.
+    /// lower-priority entry, else at the end, and, if it becomes the head, takes over that source.
     /// </summary>
     public void Play(SoundStructure sound)
     {
-        for (int i = 0; i < queue.Count; i++)
+        for (int i = 0; i <= queue.Count; i++)
         {
-            if (sound.emergencyLevel > queue[i].emergencyLevel)
+            if (i == queue.Count || sound.emergencyLevel > queue[i].emergencyLevel)
             {
-                if (i == 0)
+                if (i == 0 && queue.Count > 0)
                     sources[queue[0].playerIndex].Stop();
                 queue.Insert(i, sound);
                 if (i == 0)
@@ -48,10 +48,15 @@ public class SoundEngine : MonoBehaviour
 
     void Update()
     {
-        // The head is dropped once its source stops playing.
+        // The head is dropped once its source stops playing, and the next head starts.
         if (queue.Count > 0 && !sources[queue[0].playerIndex].isPlaying)
         {
             queue.RemoveAt(0);
+            if (queue.Count > 0)
+            {
+                sources[queue[0].playerIndex].clip = queue[0].clip;
+                sources[queue[0].playerIndex].Play();
+            }
         }
     }
 
