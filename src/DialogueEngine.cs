@@ -53,16 +53,18 @@ public class DialogueEngine : MonoBehaviour {
 			player.Stop ();
 			player.clip = clip;
 			player.Play ();
-		} else if (!player.isPlaying) {
+		} else {
 			dialogues.Add (new Dialogue (clip, isEmergency, Time.time + expireAfter));
 		}
 	}
 
 	private void Update () {
 		if (!player.isPlaying && dialogues.Count > 0) {
-			// The head that just finished playing is removed before the next one is chosen.
+			// The head that just finished playing is removed before the next one is chosen; the
+			// clip is cleared so the same line queued again later is not taken for it.
 			if (player.clip == dialogues[0].clip) {
 				dialogues.RemoveAt (0);
+				player.clip = null;
 			}
 
 			if (dialogues.Count > 0) {
