@@ -186,11 +186,11 @@ public class Car : Obstacle
                     }
                     break;
                 case CarState.Stopped:
-                    // With the siren on and the hero ahead in this lane, the car starts again once
-                    // the hero gets within 4 units, so it drives at the hero.
+                    // With the siren on and the hero behind it in this lane, the car starts again
+                    // once the hero gets within 4 units of its back.
                     if (IsSirenAlarmOn() && Gameplay.Instance.baseHero.Lane == Lane && Gameplay.Instance.baseHero.EndX < myTransform.position.x + LeftX)
                     {
-                        float howMuchDistanceHeroIsFarFromObstacle = Gameplay.Instance.baseHero.StartX - (myTransform.position.x + rightX);
+                        float howMuchDistanceHeroIsFarFromObstacle = myTransform.position.x + LeftX - Gameplay.Instance.baseHero.EndX;
                         if (howMuchDistanceHeroIsFarFromObstacle < 4)
                         {
                             Brake(0);
@@ -349,6 +349,7 @@ public class Car : Obstacle
         if (duration <= 0)
         {
             brakeAmount = targetBrakeAmount;
+            isBraking = false;
         }
         else
         {
