@@ -149,9 +149,9 @@ public class HeroLaneManager : MonoBehaviour
         }
 
         float xScale = Mathf.Lerp(currentStartScale, targetScale, moveCurve.Evaluate(flow));
-        // Y scale follows its own curve offset from startScale, so it can overshoot while x scale
-        // moves linearly along moveCurve.
-        float yScale = startScale + (((targetScale - currentStartScale)) * currentScaleCurve.Evaluate(flow));
+        // Y scale follows its own curve offset from the same start scale, so it can overshoot while
+        // x scale moves linearly along moveCurve.
+        float yScale = currentStartScale + (((targetScale - currentStartScale)) * currentScaleCurve.Evaluate(flow));
         myTransform.localScale = new Vector3(xScale, yScale, 1);
     }
 }

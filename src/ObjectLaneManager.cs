@@ -114,7 +114,7 @@ public class ObjectLaneManager : MonoBehaviour
             targetPositionZ = Environment.Instance.lanes[currentLane].z + car.positionOffset.z;
 
             // A scale that differs from the old lane's by more than 0.1 is recorded here, else -1
-            // is stored.
+            // is stored; the lerp then starts from it.
             if (Mathf.Abs(car.myTransform.localScale.y - Environment.Instance.lanes[prevLane].scale) > 0.1f)
             {
                 startActualScale = car.myTransform.localScale.y;
@@ -124,7 +124,7 @@ public class ObjectLaneManager : MonoBehaviour
                 startActualScale = -1;
             }
 
-            startScale = Environment.Instance.lanes[prevLane].scale;
+            startScale = startActualScale > 0 ? startActualScale : Environment.Instance.lanes[prevLane].scale;
             targetScale = Environment.Instance.lanes[currentLane].scale;
 
         
