@@ -53,6 +53,7 @@ public class ChargingButton : MonoBehaviour
         set
         {
             isInteractable = value;
+            _SetButtonEnablity();
         }
     }
 

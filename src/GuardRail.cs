@@ -36,6 +36,11 @@ public class GuardRail : Obstacle
         {
             if (PlaceLoopPieceInFront(i))
             {
+                // Pieces a shorter rail leaves unplaced are hidden, not left where the last rail put them.
+                for (int j = i + 1; j < loopPiecesTransforms.Length; j++)
+                {
+                    loopPiecesTransforms[j].gameObject.SetActive(false);
+                }
                 break;
             }
         }
@@ -62,6 +67,7 @@ public class GuardRail : Obstacle
     bool PlaceLoopPieceInFront(int index)
     {
         loopPiecesTransforms[index].localPosition = mostFrontPiecePosition;
+        loopPiecesTransforms[index].gameObject.SetActive(true);
         mostFrontPiecePosition.x += 2.52f;
         // End cap goes 0.2 behind the next slot once the length is reached.
         if (mostFrontPiecePosition.x >= length)
