@@ -37,6 +37,7 @@ public class CameraAnimations : MonoBehaviour {
             duration = defaultDuration;
         }
         else if (duration == 0) {
+            position.z = cameraTransform.localPosition.z;
             cameraTransform.localPosition = position;
             return;
         }

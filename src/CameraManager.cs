@@ -85,6 +85,8 @@ public class CameraManager : MonoBehaviour
         if (duration <= 0f)
         {
             cameraInfo.cam.orthographicSize = size * defaultSize; 
+            isZooming = false;
+            cameraInfo.Refresh();
         }
         else
         {
@@ -256,7 +258,7 @@ public class CameraManager : MonoBehaviour
     public void ZoomOut(float delay, float size, float duration)
     {
         // Lifts the camera to y = size * 2 while zooming, e.g. size 1.5 moves it to y 3.
-        StartCoroutine(ZoomAfter(0.2f, size, duration, new Vector3(0, size * 2), duration));
+        StartCoroutine(ZoomAfter(delay, size, duration, new Vector3(0, size * 2), duration));
     }
 
     public void ZoomBackToDefault(float delay, float duration)
