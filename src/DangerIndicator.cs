@@ -91,9 +91,8 @@ public class DangerIndicator : MonoBehaviour
     void _SetLaneAndDistance()
     {
         float dis = Environment.Instance.cameraManager.cameraInfo.CameraBounds.xMin - subjectTransform.position.x;
-        // The first scale uses dis/30 while Update uses 1 - dis/40, so the first frame can show a
-        // different size.
-        Distance=dis/30;
+        // The first scale uses Update's mapping, 1 - dis/40.
+        Distance=1-Mathf.Clamp01(dis / 40);
 
         Lane = GetSubjectLane();
     }

@@ -140,7 +140,7 @@ public abstract class EnvironmentObject : Fish
     bool CheckForDeactivateFromFront(float margins = 3f)
     {
         float front = Gameplay.Instance.CurrentEnvironment.cameraManager.cameraInfo.CameraBounds.xMax + margins;
-        return myTransform.position.x - leftX > front;
+        return myTransform.position.x + leftX > front;
     }
 
     protected bool CheckForDeactivateFromBehind(float margins = 3f)

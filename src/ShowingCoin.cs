@@ -23,8 +23,9 @@ public class ShowingCoin : Fish
     /// <summary>
     /// Turns the coin off once it is more than margins left of the camera's left edge.
     /// </summary>
-    void Upddate(float margins = 3.0f)
+    void Update()
     {
+        float margins = 3.0f;
         float rightMost = Gameplay.Instance.CurrentEnvironment.cameraManager.cameraInfo.CameraBounds.xMin - margins;
         if (myTransform.position.x < rightMost)
         {

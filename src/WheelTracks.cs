@@ -25,7 +25,7 @@ public class WheelTracks : MonoBehaviour {
 				tracks[i] = ((GameObject)Instantiate(prefab)).transform;
 				tracks[i].SetParent(poolTransform);
 				tracks[i].localPosition = sample.localPosition;
-				tracks[i].name = sample + i.ToString();
+				tracks[i].name = sample.name + i.ToString();
 			}
 		}
 	}
