@@ -893,8 +893,10 @@ public class NormalHeroController : HeroController {
                 case CarType.Pride:
                 case CarType.Samand:
                 case CarType.Toyota:
-                case CarType.Van:
                     clips = this.othersClips;
+                    break;
+                case CarType.Van:
+                    clips = this.vanneteClips;
                     break;
                 
             }
