@@ -124,8 +124,7 @@ public class StoreDB : MonoBehaviour {
 	public StoreItemStruct GetItemOfCategory(StoreCategories cat, int itemIndex)
 	{
 		StoreItemStruct[] array = GetArrayOfCategory (cat);
-		StoreItemStruct item = array [itemIndex];
-		return item;
+		return array [itemIndex];
 	}
 
 	public StoreItemStruct[] GetArrayOfCategory(StoreCategories cat)
