@@ -48,14 +48,12 @@ public class ItemsPanel : MonoBehaviour {
 	void Start () {
 		// Slots are created once, enough for the largest category; slot 0 reuses the slot already
 		// in the scene.
-		var n = StoreDB.Instance.GetMaximumItems ();
-		this.slots = new StoreSlot[n];
+		this.slots = new StoreSlot[StoreDB.Instance.GetMaximumItems ()];
 		for (int i = 0; i < this.slots.Length; i++) {
 			if (i == 0) {
 				this.slots [i] = this.sampleSlot;
 			} else {
-				var go = GameObject.Instantiate (slotPrefab);
-				this.slots [i] = go.GetComponent<StoreSlot> ();
+				this.slots [i] = GameObject.Instantiate (slotPrefab).GetComponent<StoreSlot> ();
 			}
 			this.slots [i].name = "Slot " + i;
 			this.slots [i].myTransform.SetParent (this.slotsParent);
