@@ -166,27 +166,27 @@ public class ItemsPanel : MonoBehaviour {
 	}
 
 	public void RefreshItems()
-	{		var sorted = StoreDB.Instance.GetArrayOfCategory (this.currentCategory);
-		var order = new StoreItemStruct[sorted.Length];
-		for(int i=0;i<sorted.Length;i++)
+	{		var items = StoreDB.Instance.GetArrayOfCategory (this.currentCategory);
+		var order = new StoreItemStruct[items.Length];
+		for(int i=0;i<items.Length;i++)
 		{
-			if(sorted[i].orderIndex  >=0)
+			if(items[i].orderIndex  >=0)
 			{
-				if(order[sorted[i].orderIndex]!=null)
+				if(order[items[i].orderIndex]!=null)
 				{
-					Debug.Log("--- category "+this.currentCategory+" two item want to be in position "+sorted[i].orderIndex+", items "+i+" and "+order[sorted[i].orderIndex].StoreIndex);
+					Debug.Log("--- category "+this.currentCategory+" two item want to be in position "+items[i].orderIndex+", items "+i+" and "+order[items[i].orderIndex].StoreIndex);
 				}
-				order[sorted[i].orderIndex]  = sorted[i];
+				order[items[i].orderIndex]  = items[i];
 			}
 		}
 		// Empty positions are then filled in array order with the items not placed yet.
 		var j = 0;
-		for(int i=0;i<sorted.Length;i++)
+		for(int i=0;i<items.Length;i++)
 		{
 			if(order[i]==null)
 			{
-				while(Array.IndexOf(order,sorted[j])>=0) j++;
-				order[i]=sorted[j++];
+				while(Array.IndexOf(order,items[j])>=0) j++;
+				order[i]=items[j++];
 			}
 		}
 
@@ -208,12 +208,12 @@ public class ItemsPanel : MonoBehaviour {
 		// Sets the selection through the property so every slot's lock and highlight state is
 		// refreshed.
 		this.SelectedItemIndex = User.CurrentUser.GetSelectedItem (this.currentCategory);
-		this.slotsParent.SetSizeWithCurrentAnchors (RectTransform.Axis.Vertical, sorted.Length * (SLOTS_DISTANCE + this.sampleSlot.myTransform.rect.height) + SLOTS_BEGIN_OFFSET);
-		int my = 0;
+		this.slotsParent.SetSizeWithCurrentAnchors (RectTransform.Axis.Vertical, items.Length * (SLOTS_DISTANCE + this.sampleSlot.myTransform.rect.height) + SLOTS_BEGIN_OFFSET);
+		int chosenSlot = 0;
 		// A one-time default item index set elsewhere wins over the current selection and is reset
 		// after use.
 		if (StoreController.defaultItemIndex != -1) {
-			my = StoreController.defaultItemIndex;
+			chosenSlot = StoreController.defaultItemIndex;
 			StoreController.defaultItemIndex = -1;
 		} else {
 			for (int i = 0; i < this.slots.Length; i++) {
@@ -222,14 +222,14 @@ public class ItemsPanel : MonoBehaviour {
 				}
 
 				if (this.slots [i].Index == this.selectedItemIndex) {
-					my = i;
+					chosenSlot = i;
 					break;
 				}
 			}
 		}
 
 		// Scrolls so the chosen slot sits near the top, never scrolling above the first slot.
-		var s = -this.slots [my].myTransform.anchoredPosition.y ;
+		var s = -this.slots [chosenSlot].myTransform.anchoredPosition.y ;
 		this.slotsParent.anchoredPosition = new Vector2 (0f, Mathf.Max (0f, s - this.sampleSlot.myTransform.rect.height / 2f));
 	}
 
