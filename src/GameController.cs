@@ -6,7 +6,6 @@ using VelmeRel;
 using System;
 
 using UnityEngine.UI;
-using System.Collections.Generic;
 
 public partial class GameController : SceneBase
 {
