@@ -475,7 +475,7 @@ public partial class GameController : SceneBase
     {
         var Keys = GameController.Instance.GetComponent<KeyPad>().uppercaseAlphabet.GetComponentsInChildren<Button>();
 
-        if (ObscuredPrefs.GetInt("LANG") == 0)
+        if (ObscuredPrefs.GetInt("LANG") == (int)Language.Farsi)
         {
             if (name.text.Length == 8)
             {
@@ -497,7 +497,7 @@ public partial class GameController : SceneBase
 
             }
         }
-        else if (ObscuredPrefs.GetInt("LANG") == 1)
+        else if (ObscuredPrefs.GetInt("LANG") == (int)Language.English)
         {
             if (name.text.Length == 8)
             {
@@ -529,7 +529,7 @@ public partial class GameController : SceneBase
 
     public void Save()
     {
-        if (ObscuredPrefs.GetInt("LANG") == 0)
+        if (ObscuredPrefs.GetInt("LANG") == (int)Language.Farsi)
         {
             Input.contentType = InputField.ContentType.Standard;
             Start_Uper_Keyboard_Down();
@@ -545,7 +545,7 @@ public partial class GameController : SceneBase
                 Keys[i].interactable = true;
             }
         }
-        else if (ObscuredPrefs.GetInt("LANG") == 1)
+        else if (ObscuredPrefs.GetInt("LANG") == (int)Language.English)
         {
             Input.contentType = InputField.ContentType.Standard;
             Start_Uper_Keyboard_Down();
