@@ -31,9 +31,7 @@ public class PlayerData
     
     public static string GetKey(string key)
     {
-        string s = username + "-" + key;
-        
-        return s;
+        return username + "-" + key;
     }
     public static int GetInt(string key, int defaultValue = 0)
     {
