@@ -32,19 +32,19 @@ public class NickNameSettings : MonoBehaviour
     [ContextMenu("Import")]
     void import()
     {
-        System.IO.StreamReader xmlWriter = new System.IO.StreamReader(@"C:\motori2\nicknames.txt");
+        System.IO.StreamReader reader = new System.IO.StreamReader(@"C:\motori2\nicknames.txt");
 
         System.Collections.Generic.List<NickName> tempList = new List<NickName>();
 
         int lastPoints = 0;
 
-        while (!xmlWriter.EndOfStream)
+        while (!reader.EndOfStream)
         {
             NickName tempNickName = new NickName();
 
-            tempNickName.title = RTLService.RTL.GetText(xmlWriter.ReadLine().Trim());
+            tempNickName.title = RTLService.RTL.GetText(reader.ReadLine().Trim());
             // Every second line is skipped, so each title takes two lines in the file.
-            xmlWriter.ReadLine();
+            reader.ReadLine();
 
             tempNickName.points = lastPoints;
             // Points grow 0, 30, 45, 67, each 1.5 times the last and truncated to int.
@@ -55,7 +55,7 @@ public class NickNameSettings : MonoBehaviour
             
         }
 
-        xmlWriter.Close();
+        reader.Close();
 
         nicknames = tempList.ToArray();
 
