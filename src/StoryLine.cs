@@ -580,8 +580,8 @@ Debug.Log("2-companion take on percent=" + a);
 			distance = 0;
 			return false;
 		} else {
-			float currentPosition = (float)story[NodeIndex].amount * NodeProgress;
-			float nextPostion = (float)story[NodeIndex].amount * story[NodeIndex].triggers[nextActionTriggerIndex].percent;
+			float currentPosition = story[NodeIndex].amount * NodeProgress;
+			float nextPostion = story[NodeIndex].amount * story[NodeIndex].triggers[nextActionTriggerIndex].percent;
 			distance = nextPostion - currentPosition;
 			cityName = nextAction.destinationName;
 			return true;
@@ -601,15 +601,15 @@ Debug.Log("2-companion take on percent=" + a);
 
 		if (currentAction == null) {
 			currentEnvironment = startingEnvironment;
-			realPositionOfCurrentActionStep += (float)CurrentStoryPart.amount * NodeProgress;
+			realPositionOfCurrentActionStep += CurrentStoryPart.amount * NodeProgress;
 			for (int i = NodeIndex - 1; i >= 0; i--) {
-				realPositionOfCurrentActionStep += (float) story[i].amount ;
+				realPositionOfCurrentActionStep += story[i].amount ;
 			}  
 		} else {
 			currentEnvironment = currentAction.environment;
-			realPositionOfCurrentActionStep += (float)story[NodeIndex].amount * NodeProgress - (float)story[partIndex].amount * trigger.percent;
+			realPositionOfCurrentActionStep += story[NodeIndex].amount * NodeProgress - story[partIndex].amount * trigger.percent;
 			for (int i = NodeIndex - 1; i >= partIndex; i--) {
-				realPositionOfCurrentActionStep += (float) story[i].amount;
+				realPositionOfCurrentActionStep += story[i].amount;
 			}
 		}
 		if (nextAction == null) {
@@ -619,9 +619,9 @@ Debug.Log("2-companion take on percent=" + a);
 			nextEnvironment = nextAction.environment;
 			// The distance from the player to the next change: up to its percent of its part, less
 			// the progress in the current part, plus the whole parts from this one up to its part.
-			realPositionOfNextActionStep += (float) story[nextActionPartIndex].amount * story[nextActionPartIndex].triggers[nextActionTriggerIndex].percent - (float) story[NodeIndex].amount * NodeProgress;
+			realPositionOfNextActionStep += story[nextActionPartIndex].amount * story[nextActionPartIndex].triggers[nextActionTriggerIndex].percent - story[NodeIndex].amount * NodeProgress;
 			for (int i = NodeIndex; i < nextActionPartIndex; i++) {
-				realPositionOfNextActionStep += (float)story[i].amount;
+				realPositionOfNextActionStep += story[i].amount;
 			}
 			totalDistance = realPositionOfCurrentActionStep + realPositionOfNextActionStep;
 			myPosition = realPositionOfCurrentActionStep;
@@ -761,7 +761,7 @@ public class StoryPart {
 	/// </summary>
 	public virtual StoryTrigger HasAnyTrigger(float progress, float amount){
 		StoryTrigger trigger = null;
-		float percent = amount / (float) this.amount;
+		float percent = amount / this.amount;
 		float p1 = progress;
 		float p2 = progress + percent;
 		for (int i = 0; i < triggers.Length; i++) {
@@ -779,7 +779,7 @@ public class StoryPart {
 	public int GetToGoAmountAdding(int p, float NodeProgress){
 		// Remaining units in the part minus p, for example 1000 - 1000×0.25 - 100 = 650; the
 		// result can go below zero.
-		int amountToGo = Mathf.RoundToInt((float) amount - ((float) amount * NodeProgress)) - p;
+		int amountToGo = Mathf.RoundToInt(amount - (amount * NodeProgress)) - p;
 		return amountToGo;
 	}
 }
