@@ -21,7 +21,7 @@ public class StoryPanel : MonoBehaviour {
 			string failedText1 = "ﻦﻛ ﺖﻨﺗ ﻭ ﺮﺨﺑ ﻯﺩﺎﻣﻭﺩ";
 			string failedText2 = "ﻦﻛ ﺖﻨﺗ ﻭﺭ ﻯﺩﺎﻣﻭﺩ";
 			string result = string.Empty;
-			bool failed = true;
+			bool passed = true;
 			// itemNames is indexed like requiredItems, so that story part must have at most three
 			// required items.
 			for (int i = 0; i < GameController.Instance.currentStory.CurrentStoryPart.requiredItems.Length; i++) {
@@ -32,26 +32,26 @@ public class StoryPanel : MonoBehaviour {
 						result = " و " + result;
 					}
 					result = itemNames[i] + result;
-					failed = false;
+					passed = false;
 				}
 			}
-			// failed is false when something is missing; only if nothing is missing are the
+			// passed is false when something is missing; only if nothing is missing are the
 			// equipped items checked.
-			if (!failed) {
+			if (!passed) {
 				text.text = failedText1 + " " + result;
 			}
 			else {
-				failed = true;
+				passed = true;
 				for (int i = 0; i < GameController.Instance.currentStory.CurrentStoryPart.requiredItems.Length; i++) {
 					if (User.CurrentUser.GetSelectedItem(GameController.Instance.currentStory.CurrentStoryPart.requiredItems[i].category) != GameController.Instance.currentStory.CurrentStoryPart.requiredItems[i].itemIndex) {
 						if (!string.IsNullOrEmpty(result)) {
 							result = " و " + result;
 						}
 						result = itemNames[i] + result;
-						failed = false;
+						passed = false;
 					}
 				}
-				if (!failed) {
+				if (!passed) {
 					text.text = failedText2 + " " + result;
 				}
 				else {
