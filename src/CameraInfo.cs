@@ -28,8 +28,7 @@ public class CameraInfo : MonoBehaviour
     {
         get
         {
-            Rect rect = new Rect(cameraTransform.position.x - halfWidth, cameraTransform.position.y - halfHeight, width, height);
-            return rect;
+            return new Rect(cameraTransform.position.x - halfWidth, cameraTransform.position.y - halfHeight, width, height);
         }
     }
 

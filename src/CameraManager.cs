@@ -149,8 +149,7 @@ public class CameraManager : MonoBehaviour
             }
             else
             {
-                float k = Mathf.Lerp(startK, targetK, kFlow);
-                Environment.Instance.cameraManager.SetMoveKoefficent(k);
+                Environment.Instance.cameraManager.SetMoveKoefficent(Mathf.Lerp(startK, targetK, kFlow));
             }
         }
 
