@@ -189,7 +189,7 @@ public class Environment : MonoBehaviour {
 		float x = Gameplay.Instance.CurrentEnvironment.cameraManager.cameraInfo.CameraBounds.xMax;
 		Vector3 pos = new Vector3 (x + 5, 0, 0);
 
-		StoryHitchhiker h = ((GameObject)Instantiate (prefab)).GetComponent<StoryHitchhiker> ();
+		StoryHitchhiker h = Instantiate (prefab).GetComponent<StoryHitchhiker> ();
 		// The hitchhiker spawns 3 units past the right edge of the camera in the hero's lane. The
 		// pos value is not used.
 		h.Activate (x + 3, NormalGamePlay.Instance.heroController.Lane);

@@ -56,7 +56,7 @@ public class HichhikerRemainingDistanceIndicator : MonoBehaviour
     void Update()
     {
         // Requires a companion; Update reads it every frame while the object is active.
-        circleImage.fillAmount = (float)(companion.RemainingMeters - companion.DistanceCovered) / (float)companion.TotalMeters;
+        circleImage.fillAmount = (float)(companion.RemainingMeters - companion.DistanceCovered) / companion.TotalMeters;
 
         int remain = companion.RemainingMeters - companion.DistanceCovered;
 
