@@ -30,7 +30,7 @@ public class BackgroundEqualLayer : BackgroundLayer {
 	private void Update () {
 		// Only the leftmost item is recycled, once it is 2 units past the camera's left edge;
 		// index walks the items in order.
-		if (items[index].position.x + 2 < Environment.Instance.cameraManager.cameraInfo.CameraBounds.xMin) {
+		if (items[index].position.x + CAUTION_AMOUNT < Environment.Instance.cameraManager.cameraInfo.CameraBounds.xMin) {
 			items[index].localPosition += new Vector3 (width, 0, 0);
 			index++;
 			if (index >= items.Length) {
