@@ -154,7 +154,7 @@ public class NormalGameplayEnvironment : Environment
 
         for (int i = 0; i < carTypeToPut.Length; i++)
         {
-            cars[i] = (GameObject.Instantiate(carPrefabs[carTypeToPut[i]]) as GameObject).GetComponent<Car>();
+            cars[i] = GameObject.Instantiate(carPrefabs[carTypeToPut[i]]).GetComponent<Car>();
             cars[i].myTransform.SetParent(carsParentTransform);
             cars[i].name = "Car " + (i + 1);
             cars[i].Deactivate();

@@ -22,7 +22,7 @@ public class WheelTracks : MonoBehaviour {
 				tracks[i] = sample;
 			}
 			else {
-				tracks[i] = ((GameObject)Instantiate(prefab)).transform;
+				tracks[i] = Instantiate(prefab).transform;
 				tracks[i].SetParent(poolTransform);
 				tracks[i].localPosition = sample.localPosition;
 				tracks[i].name = sample.name + i.ToString();
