@@ -83,7 +83,7 @@ public class NormalGameplayEnvironment : Environment
             if (GameController.Instance.currentStory.GetNextEnvironmentInfo(out roadTabletText, out roadTabletDistance))
             {
                 // Tablet x is the target distance wrapped into 0..999, e.g. 2350 gives 350.
-                float xOfTablet = roadTabletDistance % 1000.0f;
+                float xOfTablet = roadTabletDistance % RoadTablet.TABLET_DISTANCE;
                 roadTablet.Activate(xOfTablet, roadTabletDistance, roadTabletText);
             }
             else
