@@ -282,8 +282,8 @@ public class NormalHeroController : HeroController {
         // must return an empty array rather than null.
         bool hasObstacleInPrevLane = (prevObstaclesInTheWay == null ? 0 : prevObstaclesInTheWay.Length) > 0;
 
-        Obstacle[] tmObstacles = Environment.Instance.GetObstaclesInTheWay(newLane, this.StartX, this.EndX);
-        bool hasObstacleInNextLane = tmObstacles.Length > 0;
+        Obstacle[] nextObstaclesInTheWay = Environment.Instance.GetObstaclesInTheWay(newLane, this.StartX, this.EndX);
+        bool hasObstacleInNextLane = nextObstaclesInTheWay.Length > 0;
 
         if (hasObstacleInPrevLane && !hasObstacleInNextLane)
             this.StartCoroutine(this.CountNearMiss(prevObstaclesInTheWay[0], 0, prevLane, newLane));
