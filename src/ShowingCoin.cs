@@ -26,8 +26,8 @@ public class ShowingCoin : Fish
     void Update()
     {
         float margins = 3.0f;
-        float rightMost = Gameplay.Instance.CurrentEnvironment.cameraManager.cameraInfo.CameraBounds.xMin - margins;
-        if (myTransform.position.x < rightMost)
+        float leftMost = Gameplay.Instance.CurrentEnvironment.cameraManager.cameraInfo.CameraBounds.xMin - margins;
+        if (myTransform.position.x < leftMost)
         {
             Deactivate();
         }
